@@ -126,6 +126,14 @@ namespace InformationInquiringSystem
             }
             Reader = OleCmd.ExecuteReader(CommandBehavior.SingleRow);
         }
+        /// <summary>
+        /// 关闭读取器和连接
+        /// </summary>
+        public void DataReaderClose()
+        {
+            Reader.Close();
+            OleDbCon.Close();
+        }
         public System.Data.DataTable getDataTalbe(string strSql, string TableName)
         {
             System.Data.DataSet ds1 = new DataSet();

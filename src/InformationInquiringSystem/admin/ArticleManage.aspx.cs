@@ -61,6 +61,21 @@ namespace InformationInquiringSystem.administrator
 			base.OnInit(e);
 		}
 
+		private void InitializeComponent()
+		{
+			this.Load += new System.EventHandler(this.Page_Load);
+			this.BtnAdd.Click += new System.EventHandler(this.BtnAdd_Click);
+			this.BtnEdit.Click += new System.EventHandler(this.BtnEdit_Click);
+			this.BtnBack.Click += new System.EventHandler(this.BtnBack_ServerClick);
+			this.BtnUppic.Click += new System.EventHandler(this.BtnUppic_ServerClick);
+			this.BtnDelCmd.Click += new System.EventHandler(this.BtnDelCmd_Click);
+			this.LbtnAddNews.Click += new System.EventHandler(this.BtnAdd_ServerClick);
+			this.LbtnAddNews.Click += new System.EventHandler(this.LbtnAddNews_ServerClick);
+			this.DataGrid1.ItemCommand += new DataGridCommandEventHandler(this.DataGrid1_ItemCommand);
+			this.DataGrid1.PageIndexChanged += new DataGridPageChangedEventHandler(this.DataGrid1_PageIndexChanged);
+			this.DataGrid1.ItemDataBound += new DataGridItemEventHandler(this.DataGrid_ItemDataBound);
+		}
+
 		private void BtnAdd_ServerClick(object sender, System.EventArgs e) {/// <summary>
 			/// 增加按钮
 			/// </summary>

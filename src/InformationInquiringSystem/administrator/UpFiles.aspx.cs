@@ -53,7 +53,22 @@ namespace InformationInquiringSystem.administrator
 			base.OnInit(e);
 		}
 		
+		private void InitializeComponent()
+		{
+			this.Load += new System.EventHandler(this.Page_Load);
+			this.DataGrid1.DeleteCommand += new DataGridCommandEventHandler(this.DataGrid1_DeleteCommand);
+			this.DataGrid1.ItemDataBound += new DataGridItemEventHandler(this.DataGrid1_ItemDataBound);
+			this.BtnDels.Click += new System.EventHandler(this.BtnDels_Click);
+			this.BtnChangeF.Click += new System.EventHandler(this.BtnChangeF_Click);
+			this.BtnUpLoad.Click += new System.EventHandler(this.BtnUpLoad_Click);
+		}
 		#endregion
+
+		private void BtnUpLoad_Click(object sender, System.EventArgs e)
+		{
+			upFrom1.PostedFile.SaveAs(PathFolder()+Path.GetFileName(upFrom1.PostedFile.FileName));
+			DataGridBind();
+		}
 
 		private void DataGrid1_DeleteCommand(object sender, DataGridCommandEventArgs e)
 		{

@@ -8,7 +8,6 @@ namespace InformationInquiringSystem.administrator
 	using System.Web.UI;
 	using System.Web.UI.HtmlControls;
 	using System.Web.UI.WebControls;
-	using PageUp;
 
 	public class top : System.Web.UI.Page
 	{

@@ -9,7 +9,6 @@ namespace InformationInquiringSystem.admin
 	using System.Web.UI.HtmlControls;
 	using System.Web.UI.WebControls;
 	using System.Data.OleDb;
-	using PageUp;
 
 	public class sys_unlock : System.Web.UI.Page
 	{

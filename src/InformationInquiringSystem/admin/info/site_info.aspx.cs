@@ -9,7 +9,6 @@ namespace InformationInquiringSystem.admin
 	using System.Web.UI.HtmlControls;
 	using System.Web.UI.WebControls;
 	using System.Data.SqlClient;
-	using PageUp;
 
 	public class site_info : System.Web.UI.Page
 	{

@@ -94,6 +94,19 @@ namespace InformationInquiringSystem.admin
 			InitializeComponent();
 			base.OnInit(e);
 		}
+
+		private void InitializeComponent()
+		{
+			this.Init += new System.EventHandler(this.Page_Init);
+			this.DataGrid1.ItemDataBound += new System.Web.UI.WebControls.DataGridItemEventHandler(this.DataGrid1_ItemDataBound);
+			this.DataGrid1.CancelCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dataGrid_CancelCommand);
+			this.DataGrid1.DeleteCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dataGrid_DeleteCommand);
+			this.DataGrid1.EditCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dataGrid_EditCommand);
+			this.DataGrid1.UpdateCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.DataGrid1_UpdateCommand);
+			this.LbtnAdd.Click += new System.EventHandler(this.AddAdminClick);
+			this.btnOK.Click += new System.EventHandler(this.AddAdmin);
+			this.btnCancle.Click += new System.EventHandler(this.CancleOption);
+		}
 		#endregion
 
 		private void DataGrid1_ItemDataBound(object sender, System.Web.UI.WebControls.DataGridItemEventArgs e)

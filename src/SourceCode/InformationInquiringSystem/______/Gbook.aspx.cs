@@ -2,7 +2,6 @@ namespace InformationInquiringSystem
 {
 	using System;
 	using System.Web.UI.WebControls;
-	using DotNet.Components;
 
 
 	/// <summary>

@@ -19,6 +19,7 @@ namespace InformationInquiringSystem
         protected DAL myDB2;
         private MySecurity ms = new MySecurity();
         private int Version = 1;
+        public const string LOG_OP_OTHER = "其他操作";
         public Sys()
         {
             myDB = new DAL();
@@ -215,6 +216,10 @@ VALUES ('" + EscapeSql(LogType) + "','" + EscapeSql(LogUser) + "','" + EscapeSql
             string tr;
             tr = myid1.UserData;
             return tr;
+        }
+        public int CheckAdminUserLevel()
+        {
+            return Convert.ToInt32(FindPower((System.Web.UI.Page)HttpContext.Current.Handler));
         }
         public static void delDirtoryFiles(System.Web.UI.Page p, string Folder)
         {

@@ -1,0 +1,6 @@
+<%@ Page Language="C#" Inherits="InformationInquiringSystem._Default" %>
+<html>
+<head><title>信息查询系统</title></head>
+<body>
+</body>
+</html>
