@@ -38,6 +38,15 @@ public sealed class Site : IDisposable
         }
     }
 
+    // Runs a statement on the copy's database with the sqlite3 tool; rows come back one a line, columns split by '|'.
+    public string Sql(string sql, string db = "App_Data/InformationInquiringSystem.mdb")
+    {
+        var p = Process.Start(new ProcessStartInfo("sqlite3", new[] { Path.Combine(Root, db), sql }) { RedirectStandardOutput = true });
+        var rows = p.StandardOutput.ReadToEnd();
+        p.WaitForExit();
+        return rows.Trim();
+    }
+
     // A browser-like client; with a user name it first gets the forms ticket from the fixture's page.
     public Client Client(string user = null, string role = null, bool follow = true)
     {
