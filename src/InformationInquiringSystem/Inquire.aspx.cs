@@ -68,7 +68,7 @@ namespace InformationInquiringSystem
             string tanchu = string.Intern("/i/") + (num);
 
             DAL dal = new DAL();
-            dal.FillDataTable(tanchu, string.Intern("select * from dingzhi"));
+            dal.FillDataTable(string.Intern("select * from dingzhi"), tanchu);
             if (dal.dt.Rows.Count > 0)
             {
                 LbTitle.Text = dal.dt.Rows[0][string.Intern("title")].ToString();
