@@ -1,4 +1,4 @@
-<%@ Page Language="C#" Inherits="InformationInquiringSystem._Default" %>
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="InformationInquiringSystem._Default" %>
 <html>
 <head><title>信息查询系统</title></head>
 <body>
