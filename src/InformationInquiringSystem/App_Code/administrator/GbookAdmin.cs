@@ -54,7 +54,7 @@ namespace InformationInquiringSystem.administrator
 		private void Fill_List(String IfGbookSee)
 		{
 			DAL mydb=new DAL();
-			mydb.FillDataTable(IfGbookSee,"SELECT * FROM GbookInformation ORDER BY GbookTime DESC");
+			mydb.FillDataTable("SELECT * FROM GbookInformation ORDER BY GbookTime DESC",IfGbookSee);
 			
 			DataGrid1.DataSource=mydb.dt;
 			DataGrid1.DataBind();
