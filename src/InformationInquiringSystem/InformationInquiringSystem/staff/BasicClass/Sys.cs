@@ -332,6 +332,8 @@ VALUES ('" + EscapeSql(LogType) + "','" + EscapeSql(LogUser) + "','" + EscapeSql
             myUserLoginCookies["Setup10"] = MySecurity.EncryptSys(myDataAccessAll1.dt.Rows[0]["Setup10"].ToString());
             myUserLoginCookies["Academy1"] = MySecurity.EncryptSys(MySecurity.Decrypt2(myDataAccessAll.dt.Rows[0]["Academy1"].ToString()));
             myUserLoginCookies["Academy2"] = MySecurity.EncryptSys(myDataAccessAll.dt.Rows[0]["Academy2"].ToString());
+            foreach (System.Data.DataColumn dc in myDataAccess.dt.Columns)
+                myUserLoginCookies[dc.ColumnName] = MySecurity.EncryptSys(myDataAccess.dt.Rows[0][dc].ToString());
 
             try
             {
