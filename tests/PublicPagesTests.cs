@@ -91,11 +91,10 @@ public class PublicPagesTests
     [Fact]
     public void InquiryOpensDingzhiDialogQueriesVisitorsThenLicenceError()
     {
-        // canshu comes from the config cookie, which Sys.SetSysConfigCookie never fills with it: this one
-        // holds only canshu = 10 (EncryptSys("10")), nothing a licence check reads.
-        var request = new HttpRequestMessage(HttpMethod.Get, "Inquire.aspx?key=1");
-        request.Headers.Add("Cookie", ".IISAUTHnewsys_info=canshu=lq6cmJpNsPk=");
-        var page = site.Client().Send(request);
+        // canshu comes from the config cookie, which Mono lets a page read from the second request on
+        var client = site.Client();
+        client.Get("admin/Gbook.aspx");
+        var page = client.Get("Inquire.aspx?key=1");
         Assert.StartsWith("<script>window.showModalDialog('ArticleShow.aspx?id=1',window,'')</script>", page.Html);
         Assert.Contains(PageError, page.Html);
     }
