@@ -150,12 +150,7 @@ public class BackOfficeTests
         var c = Login("admin", "1");
         var list = c.Get("administrator/UpFiles.aspx");
         Assert.Contains($"<td>{sample}</td>", list.Html);
-        var form = new MultipartFormDataContent();
-        foreach (Match m in Regex.Matches(list.Html, @"<input type=""hidden"" name=""([^""]+)"" id=""[^""]*"" value=""([^""]*)"""))
-            form.Add(new StringContent(WebUtility.HtmlDecode(m.Groups[2].Value)), m.Groups[1].Value);
-        form.Add(new StringContent("x"), "BtnUpLoad");
-        form.Add(new ByteArrayContent(Encoding.UTF8.GetBytes("你好")), "upFrom1", "note.txt");
-        var up = c.Send(new HttpRequestMessage(HttpMethod.Post, list.Url) { Content = form });
+        var up = c.Post(list, "BtnUpLoad", file: ("upFrom1", "note.txt", Encoding.UTF8.GetBytes("你好")));
         Assert.Equal("你好", File.ReadAllText(Path.Combine(dir, "note.txt")));
         Assert.Contains("<td>note.txt</td>", up.Html);
         EndsAtMsg(c.Post(up, "BtnDels", F(Box(up, "note.txt"), "on")));

@@ -96,8 +96,10 @@ public sealed class Client
     public Page Get(string url) => Read(http.GetAsync(url).Result);
 
     // Posts the page's form back as a browser would: its hidden and text fields, selected options and
-    // checked boxes, the given fields over them; a button by its name, a link button through __EVENTTARGET.
-    public Page Post(Page page, string button = null, Dictionary<string, string> fields = null, string target = null)
+    // checked boxes, the given fields over them; a button by its name, a link button through __EVENTTARGET;
+    // a file as (field, file name, content).
+    public Page Post(Page page, string button = null, Dictionary<string, string> fields = null, string target = null,
+        (string field, string name, byte[] data) file = default)
     {
         var form = new Dictionary<string, string>();
         foreach (Match m in Regex.Matches(page.Html, @"<input\b[^>]*>", RegexOptions.IgnoreCase))
@@ -121,10 +123,9 @@ public sealed class Client
         foreach (var f in fields ?? new()) if (f.Value == null) form.Remove(f.Key); else form[f.Key] = f.Value;
         var content = new MultipartFormDataContent();
         foreach (var f in form) content.Add(new StringContent(f.Value), f.Key);
+        if (file.field != null) content.Add(new ByteArrayContent(file.data), file.field, file.name);
         return Read(http.PostAsync(page.Url, content).Result);
     }
-
-    public Page Send(HttpRequestMessage request) => Read(http.SendAsync(request).Result);
 
     static Page Read(HttpResponseMessage r) =>
         new Page(r.StatusCode, r.Content.ReadAsStringAsync().Result, r.RequestMessage.RequestUri, r.Headers.Location);
