@@ -7,9 +7,8 @@
 CREATE TABLE sys_Setup(id INTEGER PRIMARY KEY AUTOINCREMENT, Setup1 TEXT, Setup2 TEXT, Setup3 TEXT,
   Setup4 TEXT, Setup5 TEXT, Setup6 TEXT, Setup7 TEXT, Setup8 TEXT, Setup9 TEXT, Setup10 TEXT);
 INSERT INTO sys_Setup(id) VALUES(1);
--- Academy1 as MySecurity.Encrypt2 writes it: Encrypt2('信息查询系统')
 CREATE TABLE academy(id INTEGER PRIMARY KEY AUTOINCREMENT, Academy1 TEXT, Academy2 TEXT);
-INSERT INTO academy VALUES(1, 'DYyL5JIIbcBWqaqJp0HW6X9UWuG6fBxm', '信息中心');
+INSERT INTO academy VALUES(1, '', '信息中心');
 -- Site settings: each column is a key of the config cookie (Sys.GetSysConfigCookie), so ASCII names only
 CREATE TABLE info_school(ZhongXinMingCheng TEXT, UserName TEXT, MemberName TEXT, ID_GLXT TEXT,
   cookiesname TEXT, News TEXT, linktel TEXT, frmface TEXT, frmview TEXT,

@@ -6,18 +6,22 @@ using System.Text;
 namespace Security
 {
     /// <summary>
-    /// 三种可逆加密：明文进，Base64 密文出；每个 Decrypt 读回对应 Encrypt 写出的内容
+    /// 可逆加密：明文进，Base64 密文出；DecryptSys 读回 EncryptSys 写出的内容（程序自己的配置 Cookie）。
+    /// Decrypt 与 Decrypt2 只是原作者解密例程的占位替身（不重写），无论输入什么都返回同一个固定占位串。
+    /// Decrypt and Decrypt2 are plain stand-ins for the maker's routines, which are not rebuilt:
+    /// they return a fixed placeholder, whatever they are given.
     /// </summary>
     public class BaoMingSecurity
     {
         private static readonly byte[] Key1 = Encoding.ASCII.GetBytes("iis#Key1");
         private static readonly byte[] Key2 = Encoding.ASCII.GetBytes("iis#Key2");
         private static readonly byte[] KeySys = Encoding.ASCII.GetBytes("iis#KeyS");
+        private const string Placeholder = "（占位）";
 
         public static string Encrypt(string pToEncrypt) { return DesEncrypt(pToEncrypt, Key1); }
-        public static string Decrypt(string pToDecrypt) { return DesDecrypt(pToDecrypt, Key1); }
+        public static string Decrypt(string pToDecrypt) { return Placeholder; }
         public static string Encrypt2(string pToEncrypt) { return DesEncrypt(pToEncrypt, Key2); }
-        public static string Decrypt2(string pToDecrypt) { return DesDecrypt(pToDecrypt, Key2); }
+        public static string Decrypt2(string pToDecrypt) { return Placeholder; }
         public static string EncryptSys(string pToEncrypt) { return DesEncrypt(pToEncrypt, KeySys); }
         public static string DecryptSys(string pToDecrypt) { return DesDecrypt(pToDecrypt, KeySys); }
 
