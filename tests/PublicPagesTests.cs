@@ -91,10 +91,7 @@ public class PublicPagesTests
     [Fact]
     public void InquiryOpensDingzhiDialogQueriesVisitorsThenLicenceError()
     {
-        // canshu comes from the config cookie, which Mono lets a page read from the second request on
-        var client = site.Client();
-        client.Get("admin/Gbook.aspx");
-        var page = client.Get("Inquire.aspx?key=1");
+        var page = site.Client().Get("Inquire.aspx?key=1");
         Assert.StartsWith("<script>window.showModalDialog('ArticleShow.aspx?id=1',window,'')</script>", page.Html);
         Assert.Contains(PageError, page.Html);
     }

@@ -344,6 +344,7 @@ VALUES ('" + EscapeSql(LogType) + "','" + EscapeSql(LogUser) + "','" + EscapeSql
                 myUserLoginCookies["Option5"] = MySecurity.EncryptSys("");
                 myUserLoginCookies["Option6"] = MySecurity.EncryptSys("Value6");
                 p.Response.Cookies.Add(myUserLoginCookies);
+                p.Request.Cookies.Set(myUserLoginCookies);
                 return true;
             }
             catch (Exception)
