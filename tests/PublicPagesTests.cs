@@ -18,10 +18,11 @@ public class PublicPagesTests
     }
 
     [Fact]
-    public void HomeAnswers()
+    public void HomeShowsMenuLinks()
     {
-        var page = site.Client().Get("Default.aspx");
-        Assert.Equal(HttpStatusCode.OK, page.Status);
+        var page = site.Client().Get("");
+        Assert.Contains("<a href='/InquireQuote.aspx?n=1'>合作查询</a>", page.Html);
+        Assert.DoesNotContain("隐藏菜单", page.Html);
     }
 
     [Fact]
