@@ -145,7 +145,7 @@ public class BackOfficeTests
     [Fact]
     public void UploadFolderListsUploadsAndBatchDeletes()
     {
-        var dir = Path.Combine(site.Root, "administrator", "～", "upload");
+        var dir = Path.Combine(site.Root, "upload");
         var sample = Path.GetFileName(Directory.GetFiles(dir).First());
         var c = Login("admin", "1");
         var list = c.Get("administrator/UpFiles.aspx");

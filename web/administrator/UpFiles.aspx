@@ -3,7 +3,7 @@
 <head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>上传文件管理</title></head>
 <body>
 <form runat="server" enctype="multipart/form-data">
-<p>目录：～/upload/<asp:TextBox ID="TbFolderName" runat="server" /> <asp:Button ID="BtnChangeF" runat="server" Text="更改目录" /></p>
+<p>目录：~/upload/<asp:TextBox ID="TbFolderName" runat="server" /> <asp:Button ID="BtnChangeF" runat="server" Text="更改目录" /></p>
 <p>上传文件：<input id="upFrom1" type="file" runat="server" /> <asp:Button ID="BtnUpLoad" runat="server" Text="上传" /></p>
 <asp:DataGrid ID="DataGrid1" runat="server" AutoGenerateColumns="False">
   <Columns>

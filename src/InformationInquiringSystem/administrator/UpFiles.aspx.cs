@@ -72,7 +72,7 @@ namespace InformationInquiringSystem.administrator
 
 		private void DataGrid1_DeleteCommand(object sender, DataGridCommandEventArgs e)
 		{
-			string StrFolder="～/upload/";
+			string StrFolder="~/upload/";
 			DirectoryInfo Dir=new DirectoryInfo(Server.MapPath(StrFolder+TbFolderName.Text.Trim()+"/"));
 			FileInfo[] Files=Dir.GetFiles(e.Item.Cells[1].Text);
 			foreach(FileInfo MyFile in Files)
@@ -133,7 +133,7 @@ namespace InformationInquiringSystem.administrator
 						DataRow dr=DirD.NewRow();
 						dr["IsFolder"]=DicrName.Name;	
 						dr["PathFolder"]=DicrName.Name.Replace(DicrName.Name.Substring(0,DicrName.Name.LastIndexOf('.'))+"-","");
-						dr["PathFile"]="～/upload/"+TbFolderName.Text+"/"+DicrName.Name;
+						dr["PathFile"]="~/upload/"+TbFolderName.Text+"/"+DicrName.Name;
 						dr["DateTimeF"]=DicrName.CreationTime;
 						dr["Size"]=Convert.ToString(DicrName.Length);
 						DirD.Rows.Add(dr) ;
@@ -151,7 +151,7 @@ namespace InformationInquiringSystem.administrator
 		}
 		private string PathFolder()
 		{
-			return Server.MapPath("～/upload/")+"/"+TbFolderName.Text.Trim()+"/";
+			return Server.MapPath("~/upload/")+"/"+TbFolderName.Text.Trim()+"/";
 		}
 		private string UserStr()
 		{
@@ -242,7 +242,7 @@ namespace InformationInquiringSystem.administrator
 					{ 
 						string Str=MyDataGridItem.Cells[1].Text;
 
-						DirectoryInfo Dir=new DirectoryInfo(Server.MapPath("～/upload/")+TbFolderName.Text.Trim()+"/");
+						DirectoryInfo Dir=new DirectoryInfo(Server.MapPath("~/upload/")+TbFolderName.Text.Trim()+"/");
 						
 						FileInfo[] Files=Dir.GetFiles(Str);
 						foreach(FileInfo MyFile in Files)
