@@ -66,18 +66,22 @@ namespace InformationInquiringSystem.administrator
 
 		private void BtnUpLoad_Click(object sender, System.EventArgs e)
 		{
+			if(",.aspx,.ashx,.asmx,.asax,.ascx,.master,.config,.soap,.rem,.svc,".IndexOf(","+Path.GetExtension(upFrom1.PostedFile.FileName).ToLower()+",")!=-1)
+			{
+				new Msg(this).Show("不允许上传网站程序文件！");
+				return;
+			}
 			upFrom1.PostedFile.SaveAs(PathFolder()+Path.GetFileName(upFrom1.PostedFile.FileName));
 			DataGridBind();
 		}
 
 		private void DataGrid1_DeleteCommand(object sender, DataGridCommandEventArgs e)
 		{
-			string StrFolder="~/upload/";
-			DirectoryInfo Dir=new DirectoryInfo(Server.MapPath(StrFolder+TbFolderName.Text.Trim()+"/"));
+			DirectoryInfo Dir=new DirectoryInfo(PathFolder());
 			FileInfo[] Files=Dir.GetFiles(e.Item.Cells[1].Text);
 			foreach(FileInfo MyFile in Files)
 			{
-				FileInfo ActualFile= new FileInfo(Server.MapPath(StrFolder+TbFolderName.Text.Trim()+"/"+e.Item.Cells[1].Text));
+				FileInfo ActualFile= new FileInfo(PathFolder()+e.Item.Cells[1].Text);
 				if(ActualFile.Exists)
 				{
 					 try
@@ -151,7 +155,13 @@ namespace InformationInquiringSystem.administrator
 		}
 		private string PathFolder()
 		{
-			return Server.MapPath("~/upload/")+"/"+TbFolderName.Text.Trim()+"/";
+			string MyRoot=Path.GetFullPath(Server.MapPath("~/upload/")+"/");
+			string MyDir=Path.GetFullPath(MyRoot+TbFolderName.Text.Trim()+"/");
+			if(!MyDir.StartsWith(MyRoot,StringComparison.Ordinal))
+			{
+				throw new ArgumentException("目录名称无效："+TbFolderName.Text);
+			}
+			return MyDir;
 		}
 		private string UserStr()
 		{
@@ -242,7 +252,7 @@ namespace InformationInquiringSystem.administrator
 					{ 
 						string Str=MyDataGridItem.Cells[1].Text;
 
-						DirectoryInfo Dir=new DirectoryInfo(Server.MapPath("~/upload/")+TbFolderName.Text.Trim()+"/");
+						DirectoryInfo Dir=new DirectoryInfo(PathFolder());
 						
 						FileInfo[] Files=Dir.GetFiles(Str);
 						foreach(FileInfo MyFile in Files)
