@@ -32,13 +32,13 @@ namespace InformationInquiringSystem.administrator
 			{
 				DataGridBind();		
 			}
-			string str=Sys.GetSysConfigCookie(this,"Admin");
-			if(str.IndexOf("系统管理员")!=-1)
+			if(Sys.FindPower(this)!="1")
 			{
 				BtnUpLoad.Enabled=false;
 				BtnDels.Enabled=false;
 				BtnChangeF.Enabled=false;
 				Response.Write("<script language='javascript'>alert('对不起，你不是TOP管理员不允许修改!');window.location.href=\"data_bak.aspx\";</script>");
+				Response.End();
 				return;
 			}
 		}
@@ -194,7 +194,7 @@ namespace InformationInquiringSystem.administrator
 
 		private void BtnChangeF_Click(object sender, System.EventArgs e)
 		{
-			if(Sys.GetSysConfigCookie(this,"Admin").IndexOf("系统管理员")!=-1)
+			if(Sys.FindPower(this)!="1")
 			{
 				new Msg(this).Show("对不起，你不是TOP管理员不允许修改!");
 			}
@@ -233,7 +233,7 @@ namespace InformationInquiringSystem.administrator
 
 				}
 			}
-			if(Sys.GetSysConfigCookie(this,"Admin").IndexOf("系统管理员")!=-1)
+			if(Sys.FindPower(this)!="1")
 			{
 				e.Item.Cells[e.Item.Cells.Count-1].Text="<a style=\"color:red\">删除</a>"; 
 			}
