@@ -153,6 +153,7 @@ public class BackOfficeTests
         var up = c.Post(list, "BtnUpLoad", file: ("upFrom1", "note.txt", Encoding.UTF8.GetBytes("你好")));
         Assert.Equal("你好", File.ReadAllText(Path.Combine(dir, "note.txt")));
         Assert.Contains("<td>note.txt</td>", up.Html);
+        Assert.Contains(@"确定删除文件【it\u0027s.txt】", c.Post(up, "BtnUpLoad", file: ("upFrom1", "it's.txt", new byte[1])).Html);
         EndsAtMsg(c.Post(up, "BtnDels", F(Box(up, "note.txt"), "on")));
         Assert.False(File.Exists(Path.Combine(dir, "note.txt")));
         Assert.True(File.Exists(Path.Combine(dir, sample)));

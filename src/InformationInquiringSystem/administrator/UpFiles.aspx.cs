@@ -226,7 +226,7 @@ namespace InformationInquiringSystem.administrator
 			if((e.Item.ItemType == ListItemType.AlternatingItem) || (e.Item.ItemType == ListItemType.Item) || (e.Item.ItemType == ListItemType.EditItem))
 			{
 
-				e.Item.Cells[e.Item.Cells.Count-1].Attributes.Add("onclick","if(confirm('确定删除文件【"+e.Item.Cells[0].Text+"】吗?')) javascript:OpenWindow('')"); 
+				e.Item.Cells[e.Item.Cells.Count-1].Attributes.Add("onclick","if(confirm('确定删除文件【"+HttpUtility.JavaScriptStringEncode(e.Item.Cells[0].Text)+"】吗?')) javascript:OpenWindow('')"); 
 				if(e.Item.Cells[2].Text.Length>40)
 				{
 					e.Item.Cells[2].Text=e.Item.Cells[1].Text.Substring(0,33)+"..."+e.Item.Cells[3].Text;
