@@ -123,7 +123,7 @@ namespace InformationInquiringSystem.administrator
 			
 			DirColumn= new DataColumn();
 			DirColumn.ColumnName="Size";
-			DirColumn.DataType=Type.GetType("System.String");
+			DirColumn.DataType=Type.GetType("System.Int64");
 			DirD.Columns.Add(DirColumn);
 			try
 			{
@@ -136,10 +136,10 @@ namespace InformationInquiringSystem.administrator
 					{
 						DataRow dr=DirD.NewRow();
 						dr["IsFolder"]=DicrName.Name;	
-						dr["PathFolder"]=DicrName.Name.Replace(DicrName.Name.Substring(0,DicrName.Name.LastIndexOf('.'))+"-","");
+						dr["PathFolder"]=DicrName.Name.Replace(Path.GetFileNameWithoutExtension(DicrName.Name)+"-","");
 						dr["PathFile"]="~/upload/"+TbFolderName.Text+"/"+DicrName.Name;
 						dr["DateTimeF"]=DicrName.CreationTime;
-						dr["Size"]=Convert.ToString(DicrName.Length);
+						dr["Size"]=DicrName.Length;
 						DirD.Rows.Add(dr) ;
 					}
 		
@@ -219,7 +219,7 @@ namespace InformationInquiringSystem.administrator
 		{
 			if((e.Item.ItemType == ListItemType.AlternatingItem) || (e.Item.ItemType == ListItemType.Item))
 			{
-				e.Item.Attributes.Add("onmouseover", "this.style.backgroundColor='#E8F5B7',this.style.textFont-size='5.5pt'");
+				e.Item.Attributes.Add("onmouseover", "this.style.backgroundColor='#E8F5B7',this.style.fontSize='5.5pt'");
 				e.Item.Attributes.Add("onmouseout", "this.style.backgroundColor='#ffffff'");
 			}
 
