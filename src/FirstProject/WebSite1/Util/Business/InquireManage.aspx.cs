@@ -73,7 +73,7 @@ namespace InformationInquiringSystem.administrator
             if (Request["isSucess"] == "sucess")
             {
                 //创建目录（情报目录）
-                string InquireListPath = Server.MapPath("FILES/INFORMATIONFILE/" + Request["inquireID"].ToString());
+                string InquireListPath = Server.MapPath("FILES/INFORMATIONFILE/" + SqlNumber(Request["inquireID"]));
                 DirectoryInfo dirInfo = Directory.CreateDirectory(InquireListPath);
                 new Msg(this).Show("创建成功！请上传情报文件！", "administrator/Sucess.aspx?cmd=addInquireFile");
             }
@@ -144,7 +144,7 @@ namespace InformationInquiringSystem.administrator
                 Response.ContentType = "application/ms-excel;charset=GB2312";
                 Response.AddHeader("Content-Disposition", "attachment;filename=" + HttpUtility.UrlEncode(Request["getFilename"].ToString() + ".xls", System.Text.Encoding.GetEncoding("GB2312")));
                 Response.ContentEncoding = System.Text.Encoding.GetEncoding("GB2312");
-                Response.WriteFile(Server.MapPath("FILES/INFORMATIONFILE/TEMP/") + Request["getFilename"].ToString() + ".xls");
+                Response.WriteFile(Server.MapPath("FILES/INFORMATIONFILE/TEMP/") + SqlName(Request["getFilename"].ToString()) + ".xls");
                 Response.End();
             }
             #endregion
@@ -307,7 +307,7 @@ namespace InformationInquiringSystem.administrator
         #region "文件上传"
         private void BtnUpload_Click(Object sender, EventArgs e)
         {
-            string optionType = Request["optionType"].ToString();
+            string optionType = SqlNumber(Request["optionType"]);
             #region 上传单个文总
             //上传情报文件
             string sSavePath = "FILES/INFORMATIONFILE/TEMP/" + optionType + "/";
@@ -431,7 +431,7 @@ namespace InformationInquiringSystem.administrator
         {
             String strCn;
             strCn = @"Provider=Microsoft.Jet.OLEDB.4.0; Data Source="
-            + Server.MapPath("Update/InquireExcel/" + getInquireID) + @";Extended Properties=Excel 8.0;";
+            + Server.MapPath("Update/InquireExcel/" + SqlName(getInquireID)) + @";Extended Properties=Excel 8.0;";
             OleDbConnection myTmpCnnection = new OleDbConnection(strCn);
             myTmpCnnection.Open();
             string strSQL = "select * from [Sheet1$]";
@@ -498,7 +498,7 @@ namespace InformationInquiringSystem.administrator
                 TbChangeData.ForeColor = System.Drawing.Color.Red;
                 return;
             }
-            string sDataFile = Server.MapPath("Update/InquireExcel/" + Request["getInquireID"]);
+            string sDataFile = Server.MapPath("Update/InquireExcel/" + SqlName(Request["getInquireID"]));
             String strCn;
             strCn = @"Provider=Microsoft.Jet.OLEDB.4.0; Data Source="
             + sDataFile + @";Extended Properties=Excel 8.0;";
@@ -552,7 +552,7 @@ namespace InformationInquiringSystem.administrator
                 BindInquire(Request["getInquireID"]);
                 return;
             }
-            string sDataFile = Server.MapPath("Update/InquireExcel/" + Request["getInquireID"]);
+            string sDataFile = Server.MapPath("Update/InquireExcel/" + SqlName(Request["getInquireID"]));
             string strCn;
             strCn = @"Provider=Microsoft.Jet.OLEDB.4.0; Data Source="
             + sDataFile + @";Extended Properties=Excel 8.0;";
