@@ -270,7 +270,7 @@ namespace InformationInquiringSystem.administrator
                 }
                 catch
                 {
-                    new Msg(this).Show("系统错误，项目创建失败：" + myData2.dt.Rows[0]["inquireid"].ToString());
+                    new Msg(this).Show("系统错误，项目创建失败！");
                 }
             }
             catch
@@ -469,7 +469,7 @@ namespace InformationInquiringSystem.administrator
         //
         private void DataGrid2_ItemDataBound(Object sender, DataGridItemEventArgs e)
         {
-            if (!IsPostBack)
+            if (!IsPostBack || e.Item.ItemType != ListItemType.Header)
             {
                 if (e.Item.ItemType == ListItemType.Header)
                 {
