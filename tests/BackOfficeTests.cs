@@ -221,6 +221,9 @@ public class BackOfficeTests
         var readOnly = Login("admin", "1").Get("administrator/DbEdit.aspx").Html;
         Assert.Contains("NO_PERMISSION_TEXT", readOnly);
         Assert.True(Disabled(readOnly, "BtnCmdSql"));
+        var admin = Login("admin", "1");
+        var refused = admin.Post(admin.Get("administrator/DbEdit.aspx"), "BtnCmdSql", F("TbSqlStr", "UPDATE Channel SET Name='频道乙' WHERE ID=1"));
+        Assert.Equal(HttpStatusCode.OK, refused.Status); // the page again: no statement runs, so no message box
         var c = Login("root", "SUPER_ADMIN_POWER");
         var p = c.Get("administrator/DbEdit.aspx");
         Assert.False(Disabled(p.Html, "BtnCmdSql"));

@@ -62,6 +62,8 @@ namespace InformationInquiringSystem.administrator
 
         private void Button1_Click(object sender, System.EventArgs e)
         {
+            if (!BtnCmdSql.Enabled)
+                return;
             string strSql = TbSqlStr.Text.Trim();
             DAL dbo = new DAL();
             try
