@@ -167,6 +167,9 @@ public class BackOfficeTests
         Assert.Contains("value=\"李华\"", p.Html);
         EndsAtMsg(c.Post(p, "btnOK", F("tbType", "1", "tbTel", "010-1", "tbPass", "newpass")));
         Assert.Equal("1|010-1|0", site.Sql("SELECT power, tel, pass = 密码 FROM Admin WHERE id=2"));
+        var editor = Login("editor", "2");
+        editor.Post(editor.Get("admin/admin_edit.aspx?admin=1&id=1"), "btnOK", F("tbTel", "010-9"));
+        Assert.Equal("admin|010-12345678", site.Sql("SELECT name, tel FROM Admin WHERE id=1"));
     }
 
     [Fact]

@@ -127,6 +127,15 @@ namespace InformationInquiringSystem.administrator
 			qq = tbQQ.Text.Trim();
 			tel = tbTel.Text.Trim();
 
+			if(Sys.FindPower(this) != "1")
+			{
+				DataTable dt = new DAL().getDataTalbe("select * from admin where id=" + num,"表");
+				if(dt.Rows[0]["name"].ToString() != Sys.getAdminName(this))
+					return;
+				power = dt.Rows[0]["power"].ToString();
+				tbPass.Text = "DratevikRalsazaInformationInquiringSystem";
+			}
+
 			string cmdText;
 
 			if(tbPass.Text.Trim() == "DratevikRalsazaInformationInquiringSystem")
