@@ -164,12 +164,12 @@ namespace InformationInquiringSystem.administrator
 				DAL dal = new DAL();
 				dal.ExecuteCmd(cmdText);
 				Sys.WriteLog("update_admininfo",GetUserName(),"系统管理 -->> 管理员信息修改",name,true,System.DateTime.Now);
-				new Msg(this).Show("成功！","管理员信息修改成功！");;
+				new Msg(this).Show("管理员信息修改成功！");;
 			}
 			catch(Exception ex)
 			{
 				Sys.WriteLog("update_admininfo",GetUserName(),"系统管理 -->> 管理员信息修改",name,false,System.DateTime.Now);
-				new Msg(this).Show("修改过程出现如下错误：\n" + ex.Message);;
+				new Msg(this).Show("修改过程出现如下错误：\\n" + HttpUtility.JavaScriptStringEncode(ex.Message));;
 			}
 		}
 	}
