@@ -166,6 +166,8 @@ namespace InformationInquiringSystem.admin
 
 		private void dataGrid_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
+			if(Sys.FindPower(this)!="1")
+				return;
 			string sqlCmd="Delete From Admin Where QZ_AutoID="+int.Parse(e.Item.Cells[0].Text);
 			if((((TableCell)e.Item.Cells[1]).Text=="admin")||(((TableCell)e.Item.Cells[1]).Text==""))
 			{
@@ -224,6 +226,8 @@ namespace InformationInquiringSystem.admin
 
 		private void AddAdmin(object o,System.EventArgs e)
 		{
+			if(Sys.FindPower(this)!="1")
+				return;
 			string  UserName,Pass,Type,Email,QQ,Tel,RealName;
 			
 			UserName=tbName.Text.Trim();
