@@ -201,7 +201,7 @@ namespace InformationInquiringSystem.admin
             string sqlcmd = "UPDATE [ADMIN] SET 用户名='" + UserName.Replace("'", "''") + "',密码='" + Pass + "',权限='" + Type.Replace("'", "''") + "' WHERE QZ_AutoID=" + int.Parse(e.Item.Cells[0].Text);
 			try
 			{
-				string SQL="SELECT * FROM [ADMIN] WHERE 用户名='"+UserName.Replace("'","''")+"'";
+				string SQL="SELECT * FROM [ADMIN] WHERE 用户名='"+UserName.Replace("'","''")+"' AND QZ_AutoID<>"+int.Parse(e.Item.Cells[0].Text);
 				DataTable dt_=dal.getDataTalbe(SQL,"getName");
 				if(dt_.Rows.Count!=0)
 				{	
