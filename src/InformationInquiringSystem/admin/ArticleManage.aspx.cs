@@ -263,7 +263,7 @@ namespace InformationInquiringSystem.administrator
 			try {
 				foreach(DataGridItem dr in DataGrid1.Items){
 					CheckBox cb=(CheckBox)dr.FindControl("CheckBox1");
-					if(cb.Checked){
+					if(cb.Checked && dr.Cells[7].Text.ToLower()!="true"){
 						string gid=dr.Cells[1].Text;//获取ID
 						DelNote(gid);//调用删除函数
 						gidlist=gidlist+gid+",";
