@@ -290,12 +290,12 @@ namespace InformationInquiringSystem.administrator
 			string fName="";
 			string imgUrl=upFilePic.PostedFile.FileName.ToString().ToLower();
 			string extName=System.IO.Path.GetExtension(imgUrl).Replace(".","");//扩展名
-			string fileName=imgUrl.Substring(imgUrl.LastIndexOf(@"\")+1,imgUrl.LastIndexOf(".")-imgUrl.LastIndexOf(@"\")-1);
+			string fileName=System.IO.Path.GetFileNameWithoutExtension(imgUrl.Substring(imgUrl.LastIndexOf(@"\")+1));
 			fName=Sys.UpFileAdmin(this,upFilePic,"../UpFile/"+fileName,Convert.ToInt32(LbZjzSize.Text),LbZjzType.Text);
-			if(fName==""){mes.Show("上传失败！允许的文件类型："+LbZjzType.Text);return;}
-			if(fName=="sizeError"){mes.Show("上传失败！\\r文件大小超过"+LbZjzSize.Text+"KB限制");return;}
+			if(fName=="" || fName=="error"){mes.Show("上传失败！允许的文件类型："+LbZjzType.Text);return;}
+			if(fName=="sizelimit"){mes.Show("上传失败！\\r文件大小超过"+LbZjzSize.Text+"KB限制");return;}
 			if(fName=="noFile"){mes.Show("您没有选择文件，请重新选择要上传的文件");return;}
-			if(fName=="typeError"){mes.Show("上传失败！\\r文件类型不符合："+LbZjzType.Text);return;}
+			if(fName=="filevadded"+LbZjzType.Text){mes.Show("上传失败！\\r文件类型不符合："+LbZjzType.Text);return;}
 			mes.Show("上传成功！");
 			if(extName=="jpg" || extName=="gif" || extName=="bmp"){
 				TbArticle_Content.Text=TbArticle_Content.Text+"<img src='"+Request.Url.AbsoluteUri.ToString().ToLower().Replace("admin/articlemanage.aspx","")+fName+"' border='0'>";
