@@ -171,6 +171,9 @@ public class BackOfficeTests
         Assert.Contains("value=\"李华\"", p.Html);
         EndsAtMsg(c.Post(p, "btnOK", F("tbType", "1", "tbTel", "010-1", "tbPass", "newpass")));
         Assert.Equal("1|010-1|0", site.Sql("SELECT power, tel, pass = 密码 FROM Admin WHERE id=2"));
+        var editor = Login("editor", "2");
+        editor.Post(editor.Get("admin/admin_edit.aspx?admin=1&id=1"), "btnOK", F("tbTel", "010-9"));
+        Assert.Equal("admin|010-12345678", site.Sql("SELECT name, tel FROM Admin WHERE id=1"));
     }
 
     [Fact]
@@ -225,6 +228,9 @@ public class BackOfficeTests
         var readOnly = Login("admin", "1").Get("administrator/DbEdit.aspx").Html;
         Assert.Contains("NO_PERMISSION_TEXT", readOnly);
         Assert.True(Disabled(readOnly, "BtnCmdSql"));
+        var admin = Login("admin", "1");
+        var refused = admin.Post(admin.Get("administrator/DbEdit.aspx"), "BtnCmdSql", F("TbSqlStr", "UPDATE Channel SET Name='频道乙' WHERE ID=1"));
+        Assert.Equal(HttpStatusCode.OK, refused.Status); // the page again: no statement runs, so no message box
         var c = Login("root", "SUPER_ADMIN_POWER");
         var p = c.Get("administrator/DbEdit.aspx");
         Assert.False(Disabled(p.Html, "BtnCmdSql"));

@@ -127,6 +127,15 @@ namespace InformationInquiringSystem.administrator
 			qq = tbQQ.Text.Trim();
 			tel = tbTel.Text.Trim();
 
+			if(Sys.FindPower(this) != "1")
+			{
+				DataTable dt = new DAL().getDataTalbe("select * from admin where id=" + num,"表");
+				if(dt.Rows[0]["name"].ToString() != Sys.getAdminName(this))
+					return;
+				power = dt.Rows[0]["power"].ToString();
+				tbPass.Text = "DratevikRalsazaInformationInquiringSystem";
+			}
+
 			string cmdText;
 
 			if(tbPass.Text.Trim() == "DratevikRalsazaInformationInquiringSystem")
@@ -155,12 +164,12 @@ namespace InformationInquiringSystem.administrator
 				DAL dal = new DAL();
 				dal.ExecuteCmd(cmdText);
 				Sys.WriteLog("update_admininfo",GetUserName(),"系统管理 -->> 管理员信息修改",name,true,System.DateTime.Now);
-				new Msg(this).Show("成功！","管理员信息修改成功！");;
+				new Msg(this).Show("管理员信息修改成功！");;
 			}
 			catch(Exception ex)
 			{
 				Sys.WriteLog("update_admininfo",GetUserName(),"系统管理 -->> 管理员信息修改",name,false,System.DateTime.Now);
-				new Msg(this).Show("修改过程出现如下错误：\n" + ex.Message);;
+				new Msg(this).Show("修改过程出现如下错误：\\n" + HttpUtility.JavaScriptStringEncode(ex.Message));;
 			}
 		}
 	}
