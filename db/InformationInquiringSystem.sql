@@ -122,3 +122,5 @@ INSERT INTO dingzhi VALUES(1, '信息查询', 'ArticleShow.aspx?id=1', '<p>{姓�
   '请输入姓名和电话查询。', '<p>姓名：{姓名} 电话：{电话} 结果：{查询结果}</p>');
 -- ArticleShow.aspx: a recommended article with a url, which the page redirects to
 INSERT INTO Item_Index VALUES(3, 1, '新闻中心', '', '信息中心', '', 'ChannelShow.aspx?ChannelID=1', '2024-01-04 09:00:00', 1, 1);
+-- ArticleShow.aspx: a recommended article whose class (3) has been deleted
+INSERT INTO Item_Index VALUES(4, 3, '旧栏目文章', '分类已删除的文章', '信息中心', '<p>分类已删除。</p>', '', '2024-01-05 09:00:00', 1, 1);

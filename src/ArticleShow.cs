@@ -80,7 +80,8 @@ namespace InformationInquiringSystem
                     string sqlClass = "select ClassName from Item_Class where id=" + dal_1.dt.Rows[0]["ClassID"].ToString();
                     DAL dal_2 = new DAL();
                     dal_2.FillDataTable(sqlClass, "default");
-                    LbTitle.Text = dal_2.dt.Rows[0][0].ToString();
+                    if (dal_2.dt.Rows.Count > 0)
+                        LbTitle.Text = dal_2.dt.Rows[0][0].ToString();
                 }
 
                 Response.Write("<title>" + LbTitle.Text + " - " + dal_1.dt.Rows[0]["Title"].ToString() + "</title>");

@@ -31,6 +31,7 @@ public class PublicPagesTests
         var page = site.Client().Get("ArticleShow.aspx?id=1");
         Assert.StartsWith("<title>通知公告 - 查询系统开通</title>", page.Html);
         Assert.Contains(PageError, page.Html);
+        Assert.StartsWith("<title> - 旧栏目文章</title>", site.Client().Get("ArticleShow.aspx?id=4").Html); // its class deleted
     }
 
     [Fact]
