@@ -89,13 +89,13 @@ namespace InformationInquiringSystem
 		private void BindData()
 		{
 
-			string str="Select Title,Author,Nr,HeadNo,IsPublic,RePost,DateAndTime,IP from GuestBook where IsPublic="+true+" and IsDel="+false+" Order By ID Desc";
+			string str="Select top 10 Title,Author,Nr,HeadNo,IsPublic,RePost,DateAndTime,IP from GuestBook where IsPublic="+true+" and IsDel="+false+" Order By ID Desc";
 			string strm="SELECT COUNT(*) AS NUM FROM GuestBook where IsPublic="+true+" and IsDel="+false+"";
 
 			DAL dal=new DAL(),daln=new DAL();
 			dal.FillDataTable(str,"GuestBook");
 			daln.FillDataTable(strm,"GbNo");
-			int intRc=daln.dt.Rows.Count;
+			int intRc=System.Convert.ToInt32(daln.dt.Rows[0]["NUM"]);
 			LbGbNo.Text=intRc.ToString();
 
 			int pagecount=System.Convert.ToInt32(Math.Ceiling(intRc/10.0));
@@ -169,9 +169,10 @@ namespace InformationInquiringSystem
 				bool IsPublic=CbQqh.Checked;
 				DateTime DateAndTime=System.DateTime.Now;
 				string sql="INSERT INTO GuestBook(Author,Title,Email,Nr,IsPublic,DateAndTime,HeadNo,RePostAdmin,RePost,HandlerPwd,IP)";
-				sql=sql+" VALUES('"+Author+"','"+Title+"','"+LxFs+"','"+Nr+@"',"+IsPublic+@",'"+DateAndTime+@"','"+HeadNo+"','','','','')";
+				sql=sql+" VALUES('"+Author+"','"+Title+"','"+LxFs+"','"+Nr+@"',"+IsPublic+@",'"+DateAndTime+@"',?,'','','','')";
 
 				DAL objdal=new DAL();
+				objdal.OleCmd.Parameters.AddWithValue("?",HeadNo);
 				objdal.ExecuteCmd(sql);
 							
 				new Msg(this).Show("提交完毕，等待管理员回复，请记住你的姓名。");
