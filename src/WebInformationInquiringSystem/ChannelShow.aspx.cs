@@ -108,7 +108,7 @@ namespace InformationInquiringSystem
                 Response.Write(string.Concat(@" <link rel='stylesheet' href='Tips/Wtips_Template.css' type='text/css'><div class='contentDiv'>", HttpUtility.HtmlEncode(dt.Rows[0]["cName"].ToString()), "</div>"));
 
                 string strSql = "select * from SimpleNews where CHasNextChannel = 1 and CHasNextChannelID ='" + dt.Rows[0]["CId"].ToString() + "'";
-                string strSql2 = @"select * from SimpleNews where cScreen='显示' and cChannel LIKE '%" + dt.Rows[0]["CId"].ToString() + "%' order by cIsTop desc,cIsShow desc,cId desc";
+                string strSql2 = @"select * from SimpleNews where cScreen='显示' and cChannel = '" + dt.Rows[0]["CId"].ToString() + "' order by cIsTop desc,cIsShow desc,cId desc";
 
                 DAL dal = new DAL();
                 DAL dal2 = new DAL();
@@ -139,10 +139,10 @@ namespace InformationInquiringSystem
 
                     int skip = (page - 1) * 20;
                     int pageSize = 20;
-                    string strSql3 = "select top " + pageSize + " * from SimpleNews where cScreen='显示' and cChannel LIKE '%" + dt.Rows[0]["CId"].ToString() + "%' and cId not in (select top " + skip + " cId from SimpleNews where cScreen='显示' and cChannel LIKE '%" + dt.Rows[0]["CId"].ToString() + "%' order by cIsTop desc,cIsShow desc,cId desc) order by cIsTop desc,cIsShow desc,cId desc";
+                    string strSql3 = "select top " + pageSize + " * from SimpleNews where cScreen='显示' and cChannel = '" + dt.Rows[0]["CId"].ToString() + "' and cId not in (select top " + skip + " cId from SimpleNews where cScreen='显示' and cChannel = '" + dt.Rows[0]["CId"].ToString() + "' order by cIsTop desc,cIsShow desc,cId desc) order by cIsTop desc,cIsShow desc,cId desc";
                     if (page == 1)
                     {
-                        strSql3 = "select top 20 * from SimpleNews where cScreen='显示' and cChannel LIKE '%" + dt.Rows[0]["CId"].ToString() + "%' order by cIsTop desc,cIsShow desc,cId desc";
+                        strSql3 = "select top 20 * from SimpleNews where cScreen='显示' and cChannel = '" + dt.Rows[0]["CId"].ToString() + "' order by cIsTop desc,cIsShow desc,cId desc";
                     }
                     DAL dal3 = new DAL();
                     dal3.FillDataTable(strSql3, "ChannelShow");
@@ -152,7 +152,9 @@ namespace InformationInquiringSystem
                 }
                 else
                 {
-                    DataList1.DataSource = dal.dt;
+                    DAL dal3 = new DAL();
+                    dal3.FillDataTable("select top 20 * from SimpleNews where cScreen='显示' and cChannel = '" + dt.Rows[0]["CId"].ToString() + "' order by cIsTop desc,cIsShow desc,cId desc", "ChannelShow");
+                    DataList1.DataSource = dal3.dt;
                     DataList1.DataBind();
 
                     LbPage.Text = "";
