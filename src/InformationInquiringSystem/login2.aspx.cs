@@ -141,15 +141,16 @@ namespace InformationInquiringSystem
 
             string pass2 = new MySecurity().MD5(this.Tb_pass.Text);
             string str = Tb_check.Text.Trim();
-            string sSql = "select ruleName,tableName,id,name,author,lastLogin,gradeID from (select userID ,'管理员' as ruleName,'admin' as tableName,Group_Type from 管理员表 union ALL select 管理员ID as userID,管理员角色 as ruleName,'AdminRoleTab' as tableName,'全局查看' as Group_Type from AdminRoleTab) a right join (select id,name,password,author,groupid as gradeid,lastLogin,'管理员' as ruleName from 管理员表 union ALL select 管理员ID as id,昵称 as name,登陆密码 as password,管理员ID as author,管理员角色 as gradeid,最近登陆 as lastLogin,管理员角色 as ruleName from AdminRoleTab) b on a.userID=b.id where b.name = '" + admin + "' and b.password = '" + pass2 + "'";
+            string sSql = "select b.ruleName,tableName,id,name,author,lastLogin,gradeID from (select userID ,'管理员' as ruleName,'admin' as tableName,Group_Type from 管理员表 union ALL select 管理员ID as userID,管理员角色 as ruleName,'AdminRoleTab' as tableName,'全局查看' as Group_Type from AdminRoleTab) a right join (select id,name,password,author,groupid as gradeid,lastLogin,'管理员' as ruleName from 管理员表 union ALL select 管理员ID as id,昵称 as name,登陆密码 as password,管理员ID as author,管理员角色 as gradeid,最近登陆 as lastLogin,管理员角色 as ruleName from AdminRoleTab) b on a.userID=b.id where b.name = '" + admin + "' and b.password = '" + pass2 + "'";
             myDB.ReadData(sSql);
             if (IsValid && Yzm.Check())
             {
                 if (myDB.Reader.Read())
                 {
-                    string userid = myDB.Reader["authentication"].ToString();
-                    string authType = myDB.Reader["id"].ToString();
+                    string userid = myDB.Reader["name"].ToString();
+                    string authType = myDB.Reader["ruleName"].ToString();
                     string userData = LoginEncryption(authType);
+                    myDB.DataReaderClose();
                     FormsAuthenticationTicket ticket = new FormsAuthenticationTicket(1, userid, System.DateTime.Now, System.DateTime.Now.AddDays(1), false, userData, "/");
                     string encTicket = FormsAuthentication.Encrypt(ticket);
                     string cookieDomain = new Sys().GetSysSetupInfo("Setup.txt", "cookieDomain").Trim();
@@ -167,7 +168,7 @@ namespace InformationInquiringSystem
                         }
                     }
 
-                    if (Request["ReturnUrl"] == null)
+                    if (Request["ReturnUrl"] == null || !Request["ReturnUrl"].StartsWith("/") || Request["ReturnUrl"].StartsWith("//") || Request["ReturnUrl"].StartsWith("/\\"))
                     {
                         Response.Redirect("Default.aspx");
                     }
@@ -177,6 +178,7 @@ namespace InformationInquiringSystem
                 }
                 else
                 {
+                    myDB.DataReaderClose();
                     try
                     {
                         Sys.WriteLog("管理员登陆", admin, "登陆失败", "登陆IP：" + Request.UserHostAddress, false, System.DateTime.Now);
