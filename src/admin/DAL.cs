@@ -56,6 +56,7 @@ namespace InformationInquiringSystem
         public DAL(string strcon, bool yes)
         {
             OleCmd = new OleDbCommand();
+            ds = new DataSet();
             strcon = @"Provider=Microsoft.Jet.OLEDB.4.0; Data Source=" + strcon;
             connect(strcon);
         }
@@ -109,8 +110,14 @@ namespace InformationInquiringSystem
             {
                 OleDbCon.Open();
             }
-            ret = OleCmd.ExecuteNonQuery();
-            OleDbCon.Close();
+            try
+            {
+                ret = OleCmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                OleDbCon.Close();
+            }
             return ret;
         }
         /// <summary>
@@ -124,7 +131,15 @@ namespace InformationInquiringSystem
             {
                 OleDbCon.Open();
             }
-            Reader = OleCmd.ExecuteReader(CommandBehavior.SingleRow);
+            try
+            {
+                Reader = OleCmd.ExecuteReader(CommandBehavior.SingleRow);
+            }
+            catch
+            {
+                OleDbCon.Close();
+                throw;
+            }
         }
         /// <summary>
         /// 关闭读取器和连接
