@@ -266,7 +266,7 @@ VALUES ('" + EscapeSql(LogType) + "','" + EscapeSql(LogUser) + "','" + EscapeSql
                 if (a[i].Length <= 0)
                     continue;
 
-                sql1 = "select ItemClass_ID from sys_itemClassAdminList where RelationID=" + a[i];
+                sql1 = "select ItemClass_ID,Manage_Name from sys_itemClassAdminList where RelationID=" + a[i];
                 myQuery = new DAL();
                 myQuery.FillDataTable(sql1, "sys_itemClassAdminList");
                 if (myQuery.dt.Rows.Count <= 0)
@@ -508,8 +508,8 @@ VALUES ('" + EscapeSql(LogType) + "','" + EscapeSql(LogUser) + "','" + EscapeSql
                 {
                     try
                     {
-                        upFileBox.PostedFile.SaveAs(p.Server.MapPath("../files") + SaveName + "." + NewType);
-                        return SaveName + oldExt;
+                        upFileBox.PostedFile.SaveAs(p.Server.MapPath("../files") + "\\" + SaveName + "." + NewType);
+                        return SaveName + "." + NewType;
                     }
                     catch
                     {
