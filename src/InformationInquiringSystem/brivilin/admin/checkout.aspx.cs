@@ -52,7 +52,7 @@ namespace InformationInquiringSystem
             }
             cookiename = FormsAuthentication.FormsCookieName + cookiename + "UserTSET";
             HttpCookie cc = cPage.Request.Cookies[cookiename];
-            if (cc == null)
+            if (cc == null || !cPage.User.Identity.IsAuthenticated || cc["N"] != cPage.User.Identity.Name)
             {
                 return false;
             }
