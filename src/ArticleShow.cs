@@ -44,7 +44,7 @@ namespace InformationInquiringSystem
 
         private void LoaderItem(string strid)
         {
-            string sqlIndex = "select * from Item_Index where CommendStart=1 and Recommend=1 and id =" + strid;
+            string sqlIndex = "select * from Item_Index where CommendStart=1 and Recommend=1 and id =" + Convert.ToInt32(strid);
             DAL dal_1 = new DAL();
             dal_1.FillDataTable(sqlIndex, "default");
             if (dal_1.dt.Rows.Count < 1)

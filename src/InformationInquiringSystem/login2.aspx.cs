@@ -137,11 +137,12 @@ namespace InformationInquiringSystem
         {
          
             string admin = Tb_admin.Text.Trim();
-            admin = Sys.CheckSql(admin);
 
             string pass2 = new MySecurity().MD5(this.Tb_pass.Text);
             string str = Tb_check.Text.Trim();
-            string sSql = "select ruleName,tableName,id,name,author,lastLogin,gradeID from (select userID ,'管理员' as ruleName,'admin' as tableName,Group_Type from 管理员表 union ALL select 管理员ID as userID,管理员角色 as ruleName,'AdminRoleTab' as tableName,'全局查看' as Group_Type from AdminRoleTab) a right join (select id,name,password,author,groupid as gradeid,lastLogin,'管理员' as ruleName from 管理员表 union ALL select 管理员ID as id,昵称 as name,登陆密码 as password,管理员ID as author,管理员角色 as gradeid,最近登陆 as lastLogin,管理员角色 as ruleName from AdminRoleTab) b on a.userID=b.id where b.name = '" + admin + "' and b.password = '" + pass2 + "'";
+            string sSql = "select ruleName,tableName,id,name,author,lastLogin,gradeID from (select userID ,'管理员' as ruleName,'admin' as tableName,Group_Type from 管理员表 union ALL select 管理员ID as userID,管理员角色 as ruleName,'AdminRoleTab' as tableName,'全局查看' as Group_Type from AdminRoleTab) a right join (select id,name,password,author,groupid as gradeid,lastLogin,'管理员' as ruleName from 管理员表 union ALL select 管理员ID as id,昵称 as name,登陆密码 as password,管理员ID as author,管理员角色 as gradeid,最近登陆 as lastLogin,管理员角色 as ruleName from AdminRoleTab) b on a.userID=b.id where b.name = ? and b.password = ?";
+            myDB.OleCmd.Parameters.AddWithValue("?", admin);
+            myDB.OleCmd.Parameters.AddWithValue("?", pass2);
             myDB.ReadData(sSql);
             if (IsValid && Yzm.Check())
             {
