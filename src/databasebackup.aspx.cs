@@ -61,6 +61,8 @@ namespace InformationInquiringSystem.admin
 		}
 		private void btnSubmit_Click(object sender, System.EventArgs e)
 		{
+			if(!Page.IsValid)
+				return;
 			
 			FormsIdentity id; 
 			id=(FormsIdentity)User.Identity; 
