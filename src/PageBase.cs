@@ -101,7 +101,7 @@ namespace InformationInquiringSystem
             }
             else
             {
-                shujustr = "<title>" + cookieValue + "</title>";
+                shujustr = "<title>" + cookieValue + "</title>" + shujustr;
             }
             if (shujustr.IndexOf("|checktraffic|") > -1)
             {
