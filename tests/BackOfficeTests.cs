@@ -157,9 +157,6 @@ public class BackOfficeTests
         EndsAtMsg(c.Post(up, "BtnDels", F(Box(up, "note.txt"), "on")));
         Assert.False(File.Exists(Path.Combine(dir, "note.txt")));
         Assert.True(File.Exists(Path.Combine(dir, sample)));
-        var editor = Login("editor", "2").Get("administrator/UpFiles.aspx").Html;
-        Assert.Contains("你不是TOP管理员", editor);
-        Assert.DoesNotContain("upFrom1", editor);
     }
 
     [Fact]

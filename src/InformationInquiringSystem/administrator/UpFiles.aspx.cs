@@ -32,7 +32,8 @@ namespace InformationInquiringSystem.administrator
 			{
 				DataGridBind();		
 			}
-			if(Sys.FindPower(this)!="1")
+			string str=Sys.GetSysConfigCookie(this,"Admin");
+			if(str.IndexOf("系统管理员")!=-1)
 			{
 				BtnUpLoad.Enabled=false;
 				BtnDels.Enabled=false;
@@ -194,7 +195,7 @@ namespace InformationInquiringSystem.administrator
 
 		private void BtnChangeF_Click(object sender, System.EventArgs e)
 		{
-			if(Sys.FindPower(this)!="1")
+			if(Sys.GetSysConfigCookie(this,"Admin").IndexOf("系统管理员")!=-1)
 			{
 				new Msg(this).Show("对不起，你不是TOP管理员不允许修改!");
 			}
@@ -233,7 +234,7 @@ namespace InformationInquiringSystem.administrator
 
 				}
 			}
-			if(Sys.FindPower(this)!="1")
+			if(Sys.GetSysConfigCookie(this,"Admin").IndexOf("系统管理员")!=-1)
 			{
 				e.Item.Cells[e.Item.Cells.Count-1].Text="<a style=\"color:red\">删除</a>"; 
 			}
