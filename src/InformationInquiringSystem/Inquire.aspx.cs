@@ -148,7 +148,7 @@ namespace InformationInquiringSystem
                     {
                         if (palt == dataGridItem.Cells[1].Text.ToLower() && plsm == dataGridItem.Cells[2].Text.ToLower())
                         {
-                            string path = string.Intern("./i/") + Request["key"];
+                            string path = string.Intern("./i/") + Convert.ToInt32(Sys.CheckSql(Request["key"]));
                             string connectionString = string.Concat(string.Intern("Provider=Microsoft.Jet.OLEDB.4.0; Data Source="), Server.MapPath(path),string.Intern("/u.mdb"));
                             OleDbCommand myCommand = new OleDbCommand();
                             OleDbConnection conn = new OleDbConnection(connectionString);
@@ -225,13 +225,13 @@ namespace InformationInquiringSystem
                     {
                         if (palt == dataGridItem.Cells[1].Text.ToLower() && plsm == dataGridItem.Cells[2].Text.ToLower())
                         {
-                            string path = string.Intern("./i/") + Request["key"];
+                            string path = string.Intern("./i/") + Convert.ToInt32(Sys.CheckSql(Request["key"]));
                             string connectionString = string.Concat(string.Intern("Provider=Microsoft.Jet.OLEDB.4.0; Data Source="), Server.MapPath(path), string.Intern("/u.mdb"));
                             OleDbCommand myCommand = new OleDbCommand();
                             OleDbConnection conn = new OleDbConnection(connectionString);
                             myCommand.Connection = conn;
                             conn.Open();
-                            string sql = string.Intern("delete from Visitor where Name=?");
+                            string sql = string.Intern("delete from Visitor where id=?");
                             myCommand.CommandText = sql;
                             myCommand.Parameters.AddWithValue("?", dataGridItem.Cells[0].Text);
                             try

@@ -177,7 +177,7 @@ namespace InformationInquiringSystem
 
                 if ((UserName == aDataGridItem.Cells[1].Text.ToLower()) && (UserPassWord == aDataGridItem.Cells[2].Text.ToLower()))
                 {
-                    connstr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + System.Web.HttpContext.Current.Server.MapPath(@"/Temp/" + Request["n"]) + ";Extended Properties='text;HDR=Yes;FMT=Delimited'";
+                    connstr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + System.Web.HttpContext.Current.Server.MapPath(@"/Temp/" + System.Convert.ToInt32(Sys.CheckSql(Request["n"].ToString()))) + ";Extended Properties='text;HDR=Yes;FMT=Delimited'";
                     OleDbCommand myComm = new OleDbCommand();;//创建command对象
                     //创建command对象，用于执行SQL语言
 
@@ -273,7 +273,7 @@ namespace InformationInquiringSystem
 
                     if ((UserName == aDataGridItem.Cells[1].Text.ToLower()) && (UserPassWord == aDataGridItem.Cells[2].Text.ToLower()))
                     {
-                        connstr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + System.Web.HttpContext.Current.Server.MapPath(@"/Temp/" + Request["n"]) + ";Extended Properties='text;HDR=Yes;FMT=Delimited'";
+                        connstr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + System.Web.HttpContext.Current.Server.MapPath(@"/Temp/" + System.Convert.ToInt32(Sys.CheckSql(Request["n"].ToString()))) + ";Extended Properties='text;HDR=Yes;FMT=Delimited'";
                         OleDbCommand myComm = new OleDbCommand();//创建command对象
                         //创建command对象，用于执行SQL语言
 
