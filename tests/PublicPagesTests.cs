@@ -1,6 +1,9 @@
+using System;
 using System.IO;
 using System.Net;
 using System.Net.Http;
+using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 
 [Collection("site")]
@@ -106,6 +109,8 @@ public class PublicPagesTests
         Assert.Contains("<span id=\"Label2\">电话</span>", page.Html);
         Assert.Matches("<span id=\"Label4\">[^<]+(是|等于)？</span>", page.Html);
         Assert.Contains("<a href='/Default.aspx'>首页</a>", page.Html);
+        var state = Regex.Match(page.Html, "id=\"__VIEWSTATE\" value=\"([^\"]*)\"").Groups[1].Value;
+        Assert.DoesNotContain("13800000001", Encoding.UTF8.GetString(Convert.FromBase64String(state)));
     }
 
     [Fact]

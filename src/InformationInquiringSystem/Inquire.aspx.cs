@@ -40,6 +40,7 @@ namespace InformationInquiringSystem
         public Inquire()
         {
             Yzm = new PanguYZM2();
+            ViewStateEncryptionMode = ViewStateEncryptionMode.Always;//表格里的访客记录随视图状态发往客户端，须加密
         }
         protected void Page_Load(object sender, EventArgs e)
         {

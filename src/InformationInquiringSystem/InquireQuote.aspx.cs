@@ -36,6 +36,7 @@ namespace InformationInquiringSystem
         public InquireQuote()
         {
             Yzm = new PanguYZM2();
+            ViewStateEncryptionMode = ViewStateEncryptionMode.Always;//表格里的姓名、电话随视图状态发往客户端，须加密
         }
         #region WebForm Design
 
