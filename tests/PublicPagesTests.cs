@@ -130,7 +130,7 @@ public class PublicPagesTests
         EndsAtMsg(client.Post(page, "BtnTj", new() { ["TbSn"] = "SN-2024" }));
         Assert.Equal("SN-2024", site.Sql("select pi_user from PSN_Admin where id=1"));
         Assert.True(File.Exists(Path.Combine(site.Root, "InformationInquiringSystem", "setup.COMed")));
-        Assert.False(File.Exists(Path.Combine(site.Root, "InformationInquiringSystem", "setup.asp")));
+        Assert.False(File.Exists(Path.Combine(site.Root, "InformationInquiringSystem", "Setup.aspx")));
     }
 
     [Fact]

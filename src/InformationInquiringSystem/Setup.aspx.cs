@@ -48,12 +48,12 @@ namespace InformationInquiringSystem
 				Sys.ReSetSysConfigCookie(this);
 				try
 				{
-					System.IO.File.Move(Server.MapPath("../") + "InformationInquiringSystem/setup.asp", Server.MapPath("../") + "InformationInquiringSystem/setup.COMed");//设置完毕后，将Setup.asp另存为其他文件
+					System.IO.File.Move(Server.MapPath("../") + "InformationInquiringSystem/Setup.aspx", Server.MapPath("../") + "InformationInquiringSystem/setup.COMed");//设置完毕后，将Setup.aspx另存为其他文件
 					new Msg(this).Show("功能设置成功","Login.aspx");
 				}
 				catch
 				{
-					new Msg(this).Show("功能设置失败，请手动将Setup.asp另存为其他文件","AdLogin.aspx");
+					new Msg(this).Show("功能设置失败，请手动将Setup.aspx另存为其他文件","AdLogin.aspx");
 				}
 			}
 			catch (Exception exp)
