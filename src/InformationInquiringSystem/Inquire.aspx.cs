@@ -102,6 +102,7 @@ namespace InformationInquiringSystem
                 Response.Write("您不能被查询请联系客服人员！");
                 return;
             }
+            conn.Close();
             string sqlstr;
             int i = Convert.ToInt32(Sys.GetSysConfigCookie(this, string.Intern("canshu")));
             sqlstr = string.Concat(string.Intern("select * from Visitor where id<="), i, string.Intern(""));
@@ -117,7 +118,6 @@ namespace InformationInquiringSystem
             }
             DataGrid1.DataSource = ds;
             DataGrid1.DataBind();
-            conn.Close();
             DataGrid1.Visible = false;
         }
 

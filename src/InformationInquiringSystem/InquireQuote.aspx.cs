@@ -89,7 +89,8 @@ namespace InformationInquiringSystem
 
         {
             //获取文件url
-            int n = System.Convert.ToInt32(id);
+            int n;
+            int.TryParse(id, out n);//编号不是数字时按0查询，提示输入正确的编号
             string sql = "select * from hezuotable where id=" + n.ToString();
 
             DAL db = new DAL();
@@ -124,6 +125,7 @@ namespace InformationInquiringSystem
          
             OleDbConnection conn = new OleDbConnection(connPath);
             conn.Open();
+            conn.Close();
 
             string filesql = "select * from [合作信息.txt]";
             OleDbDataAdapter myDal = new OleDbDataAdapter(filesql, connPath);
@@ -142,8 +144,6 @@ namespace InformationInquiringSystem
 
             DataGrid1.DataSource = myDs;
             DataGrid1.DataBind();
-
-            conn.Close();
 
             DataGrid1.Visible = false;//隐藏grid里原有内容
         }
