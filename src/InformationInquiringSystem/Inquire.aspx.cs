@@ -40,6 +40,7 @@ namespace InformationInquiringSystem
         public Inquire()
         {
             Yzm = new PanguYZM2();
+            ViewStateEncryptionMode = ViewStateEncryptionMode.Always;//表格里的访客记录随视图状态发往客户端，须加密
         }
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -101,6 +102,7 @@ namespace InformationInquiringSystem
                 Response.Write("您不能被查询请联系客服人员！");
                 return;
             }
+            conn.Close();
             string sqlstr;
             int i = Convert.ToInt32(Sys.GetSysConfigCookie(this, string.Intern("canshu")));
             sqlstr = string.Concat(string.Intern("select * from Visitor where id<="), i, string.Intern(""));
@@ -116,7 +118,6 @@ namespace InformationInquiringSystem
             }
             DataGrid1.DataSource = ds;
             DataGrid1.DataBind();
-            conn.Close();
             DataGrid1.Visible = false;
         }
 
@@ -148,7 +149,7 @@ namespace InformationInquiringSystem
                     {
                         if (palt == dataGridItem.Cells[1].Text.ToLower() && plsm == dataGridItem.Cells[2].Text.ToLower())
                         {
-                            string path = string.Intern("./i/") + Request["key"];
+                            string path = string.Intern("./i/") + Convert.ToInt32(Sys.CheckSql(Request["key"]));
                             string connectionString = string.Concat(string.Intern("Provider=Microsoft.Jet.OLEDB.4.0; Data Source="), Server.MapPath(path),string.Intern("/u.mdb"));
                             OleDbCommand myCommand = new OleDbCommand();
                             OleDbConnection conn = new OleDbConnection(connectionString);
@@ -225,13 +226,13 @@ namespace InformationInquiringSystem
                     {
                         if (palt == dataGridItem.Cells[1].Text.ToLower() && plsm == dataGridItem.Cells[2].Text.ToLower())
                         {
-                            string path = string.Intern("./i/") + Request["key"];
+                            string path = string.Intern("./i/") + Convert.ToInt32(Sys.CheckSql(Request["key"]));
                             string connectionString = string.Concat(string.Intern("Provider=Microsoft.Jet.OLEDB.4.0; Data Source="), Server.MapPath(path), string.Intern("/u.mdb"));
                             OleDbCommand myCommand = new OleDbCommand();
                             OleDbConnection conn = new OleDbConnection(connectionString);
                             myCommand.Connection = conn;
                             conn.Open();
-                            string sql = string.Intern("delete from Visitor where Name=?");
+                            string sql = string.Intern("delete from Visitor where id=?");
                             myCommand.CommandText = sql;
                             myCommand.Parameters.AddWithValue("?", dataGridItem.Cells[0].Text);
                             try

@@ -36,6 +36,7 @@ namespace InformationInquiringSystem
         public InquireQuote()
         {
             Yzm = new PanguYZM2();
+            ViewStateEncryptionMode = ViewStateEncryptionMode.Always;//表格里的姓名、电话随视图状态发往客户端，须加密
         }
         #region WebForm Design
 
@@ -88,7 +89,8 @@ namespace InformationInquiringSystem
 
         {
             //获取文件url
-            int n = System.Convert.ToInt32(id);
+            int n;
+            int.TryParse(id, out n);//编号不是数字时按0查询，提示输入正确的编号
             string sql = "select * from hezuotable where id=" + n.ToString();
 
             DAL db = new DAL();
@@ -123,6 +125,7 @@ namespace InformationInquiringSystem
          
             OleDbConnection conn = new OleDbConnection(connPath);
             conn.Open();
+            conn.Close();
 
             string filesql = "select * from [合作信息.txt]";
             OleDbDataAdapter myDal = new OleDbDataAdapter(filesql, connPath);
@@ -141,8 +144,6 @@ namespace InformationInquiringSystem
 
             DataGrid1.DataSource = myDs;
             DataGrid1.DataBind();
-
-            conn.Close();
 
             DataGrid1.Visible = false;//隐藏grid里原有内容
         }
@@ -177,7 +178,7 @@ namespace InformationInquiringSystem
 
                 if ((UserName == aDataGridItem.Cells[1].Text.ToLower()) && (UserPassWord == aDataGridItem.Cells[2].Text.ToLower()))
                 {
-                    connstr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + System.Web.HttpContext.Current.Server.MapPath(@"/Temp/" + Request["n"]) + ";Extended Properties='text;HDR=Yes;FMT=Delimited'";
+                    connstr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + System.Web.HttpContext.Current.Server.MapPath(@"/Temp/" + System.Convert.ToInt32(Sys.CheckSql(Request["n"].ToString()))) + ";Extended Properties='text;HDR=Yes;FMT=Delimited'";
                     OleDbCommand myComm = new OleDbCommand();;//创建command对象
                     //创建command对象，用于执行SQL语言
 
@@ -273,7 +274,7 @@ namespace InformationInquiringSystem
 
                     if ((UserName == aDataGridItem.Cells[1].Text.ToLower()) && (UserPassWord == aDataGridItem.Cells[2].Text.ToLower()))
                     {
-                        connstr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + System.Web.HttpContext.Current.Server.MapPath(@"/Temp/" + Request["n"]) + ";Extended Properties='text;HDR=Yes;FMT=Delimited'";
+                        connstr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + System.Web.HttpContext.Current.Server.MapPath(@"/Temp/" + System.Convert.ToInt32(Sys.CheckSql(Request["n"].ToString()))) + ";Extended Properties='text;HDR=Yes;FMT=Delimited'";
                         OleDbCommand myComm = new OleDbCommand();//创建command对象
                         //创建command对象，用于执行SQL语言
 
