@@ -312,7 +312,7 @@ namespace InformationInquiringSystem.administrator
             //上传情报文件
             string sSavePath = "FILES/INFORMATIONFILE/TEMP/" + optionType + "/";
             string FileMessage = Sys.UpFileAdmin(this, upFile, sSavePath, Convert.ToInt32(LbSize.Text), LbType.Text, "正在上传情报文件...");
-            if (FileMessage.IndexOf("效") == -1)
+            if (FileMessage != "error" && FileMessage != "sizelimit" && !FileMessage.StartsWith("filevadded"))
             {
                 string strCn2;
                 strCn2 = @"Provider=Microsoft.Jet.OLEDB.4.0; Data Source=" + Server.MapPath("FILES/INFORMATIONFILE/TEMP/" + optionType) + @";Extended Properties=Excel 8.0;";
@@ -332,15 +332,15 @@ namespace InformationInquiringSystem.administrator
                 myConn.Close();
                 new Msg(this).Show("上传情报文件成功", "administrator/Sucess.aspx?cmd=addInquireFile");
             }
-            if (FileMessage == "类型无效")
+            if (FileMessage.StartsWith("filevadded"))
             {
                 new Msg(this).Show("请选择合法的情报文件！");
             }
-            if (FileMessage == "大小错误")
+            if (FileMessage == "sizelimit")
             {
                 new Msg(this).Show("情报文件太大，请检查源文件。");
             }
-            if (FileMessage == "上传无效")
+            if (FileMessage == "error")
             {
                 new Msg(this).Show("上传情报文件失败！");
             }
