@@ -43,8 +43,7 @@ namespace InformationInquiringSystem
             DAL Dal = new DAL();
             string safeCountry = (Country ?? string.Empty).Replace("'", "''");
             string deparse = "Select  Province from dbo.Information where Country='" + safeCountry + "'group by Province";
-            System.Data.DataTable table = new DataTable();
-            table = Dal.getDataTalbe(deparse, "Information");
+            System.Data.DataTable table = Dal.getDataTable(deparse, "Information");
             int cou = table.Rows.Count;
             if (cou > 0)
             {
@@ -66,8 +65,7 @@ namespace InformationInquiringSystem
             DAL Dal = new DAL();
             string safeProvince = (Province ?? string.Empty).Replace("'", "''");
             string deparse = "Select City from dbo.Information where Province='" + safeProvince + "'";
-            System.Data.DataTable dt = new DataTable();
-            dt = Dal.getDataTalbe(deparse, "Information");
+            System.Data.DataTable dt = Dal.getDataTable(deparse, "Information");
             int cou = dt.Rows.Count;
             if (cou > 0)
             {

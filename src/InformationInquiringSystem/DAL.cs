@@ -149,12 +149,12 @@ namespace InformationInquiringSystem
             Reader.Close();
             OleDbCon.Close();
         }
-        public System.Data.DataTable getDataTalbe(string strSql, string TableName)
+        public System.Data.DataTable getDataTable(string strSql, string TableName)
         {
             System.Data.DataSet ds1 = new DataSet();
             OleDbAdapter = new OleDbDataAdapter(strSql, OleDbCon);
             OleDbAdapter.Fill(ds1, TableName);
-            dt = ds1.Tables[TableName] as DataTable;
+            dt = ds1.Tables[TableName];
             return dt;
         }
         public System.Data.DataSet getDataSet(string strSql, string TableName)

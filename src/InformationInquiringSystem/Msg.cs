@@ -129,7 +129,7 @@ namespace InformationInquiringSystem
         private System.Web.UI.WebControls.Label lbTitle;
         private System.Web.UI.WebControls.TextBox tbInput;
         private System.Web.UI.WebControls.Label lbTitleCheck;
-        char[] now = new char[] { '+', '×', '－', '÷', '加', '乘', '减', '除' };
+        char[] opSigns = new char[] { '+', '×', '－', '÷', '加', '乘', '减', '除' };
         private string opSign = "";
         public string Value = "";
 
@@ -144,7 +144,7 @@ namespace InformationInquiringSystem
             Random r = new Random();
             cPage = page;
             lbTitle = Label1;
-            opSign = now[r.Next(8)].ToString();//选择一个计算方式
+            opSign = opSigns[r.Next(opSigns.Length)].ToString();//选择一个计算方式
             lbTitleCheck = Label2;
             tbInput = TextBox1;
         }
@@ -155,7 +155,7 @@ namespace InformationInquiringSystem
                 Random r = new Random();
                 int num1 = r.Next(1, 9);
                 int num2 = r.Next(1, 9);
-                string[] px = new string[] { "零", "一", "二", "三", "四", "五", "六", "七", "八", "九" };
+                string[] digitNames = new string[] { "零", "一", "二", "三", "四", "五", "六", "七", "八", "九" };
                 if (opSign == "+")
                 {
                     Value = System.Convert.ToString(num1 + num2);
@@ -187,24 +187,24 @@ namespace InformationInquiringSystem
                 else if (opSign == "加")
                 {
                     this.Value = System.Convert.ToString(num1 + num2);
-                    lbTitle.Text = px[num1] + "加" + px[num2] + "等于？";
+                    lbTitle.Text = digitNames[num1] + "加" + digitNames[num2] + "等于？";
                 }
                 else if (opSign == "乘")
                 {
                     this.Value = System.Convert.ToString(num1 * num2);
-                    lbTitle.Text = px[num1] + "乘以" + px[num2] + "是？";
+                    lbTitle.Text = digitNames[num1] + "乘以" + digitNames[num2] + "是？";
                 }
                 else if (opSign == "减")
                 {
                     if (num1 >= num2)
                     {
                         this.Value = System.Convert.ToString(num1 - num2);
-                        lbTitle.Text = px[num1] + "减去" + px[num2] + "等于？";
+                        lbTitle.Text = digitNames[num1] + "减去" + digitNames[num2] + "等于？";
                     }
                     else if (num1 < num2)
                     {
                         this.Value = System.Convert.ToString(num2 - num1);
-                        lbTitle.Text = px[num2] + "减去" + px[num1] + "等于？";
+                        lbTitle.Text = digitNames[num2] + "减去" + digitNames[num1] + "等于？";
                     }
                 }
                 else if (opSign == "除")

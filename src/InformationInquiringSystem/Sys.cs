@@ -139,7 +139,7 @@ VALUES ('" + EscapeSql(LogType) + "','" + EscapeSql(LogUser) + "','" + EscapeSql
         {
             bool IsDate = false;
             string strRegex = @"^((((1[6-9]|[2-9]\d)\d{2})-(0?[13578]|1[02])-(0?[1-9]|[12]\d|3[01]))|(((1[6-9]|[2-9]\d)\d{2})-(0?[13456789]|1[012])-(0?[1-9]|[12]\d|30))|(((1[6-9]|[2-9]\d)\d{2})-0?2-(0?[1-9]|1\d|2[0-8]))|(((1[6-9]|[2-9]\d)(0[48]|[2468][048]|[13579][26])|((16|[2468][048]|[3579][26])00))-0?2-29))$";
-            Regex re = new Regex(strRegex, RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.IgnorePatternWhitespace); ;
+            Regex re = new Regex(strRegex, RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.IgnorePatternWhitespace);
             if (re.IsMatch(str))
             {
                 IsDate = true;
@@ -203,19 +203,13 @@ VALUES ('" + EscapeSql(LogType) + "','" + EscapeSql(LogUser) + "','" + EscapeSql
         public static string getAdminName(System.Web.UI.Page p)
         {
             FormsIdentity myid = (FormsIdentity)p.User.Identity;
-            FormsAuthenticationTicket myid1 = myid.Ticket;
-            string tr;
-            tr = myid.Name;
-            return tr;
+            return myid.Name;
         }
 
         public static string FindPower(System.Web.UI.Page p)
         {
             FormsIdentity myid = (FormsIdentity)p.User.Identity;
-            FormsAuthenticationTicket myid1 = myid.Ticket;
-            string tr;
-            tr = myid1.UserData;
-            return tr;
+            return myid.Ticket.UserData;
         }
         public int CheckAdminUserLevel()
         {
@@ -404,8 +398,8 @@ VALUES ('" + EscapeSql(LogType) + "','" + EscapeSql(LogUser) + "','" + EscapeSql
             //判断后缀是否正确
             string[] FileTypeS = FileType.ToLower().Split(',');
             bool IsIn = false;
-            string sss = upFileBox.PostedFile.FileName.ToString().ToLower();
-            string oldExt = Path.GetExtension(sss);
+            string fileName = upFileBox.PostedFile.FileName.ToLower();
+            string oldExt = Path.GetExtension(fileName);
 
             for (int i = 0; i < FileTypeS.Length; i++)
             {
@@ -448,8 +442,8 @@ VALUES ('" + EscapeSql(LogType) + "','" + EscapeSql(LogUser) + "','" + EscapeSql
             //判断后缀是否正确
             string[] FileTypeS = FileType.ToLower().Split(',');
             bool IsIn = false;
-            string sss = upFileBox.PostedFile.FileName.ToString().ToLower();
-            string oldExt = Path.GetExtension(sss);
+            string fileName = upFileBox.PostedFile.FileName.ToLower();
+            string oldExt = Path.GetExtension(fileName);
 
             for (int i = 0; i < FileTypeS.Length; i++)
             {
@@ -491,8 +485,8 @@ VALUES ('" + EscapeSql(LogType) + "','" + EscapeSql(LogUser) + "','" + EscapeSql
             //判断后缀是否正确
             string[] FileTypeS = FileType.ToLower().Split(',');
             bool IsIn = false;
-            string sss = upFileBox.PostedFile.FileName.ToString().ToLower();
-            string oldExt = Path.GetExtension(sss);
+            string fileName = upFileBox.PostedFile.FileName.ToLower();
+            string oldExt = Path.GetExtension(fileName);
 
             for (int i = 0; i < FileTypeS.Length; i++)
             {
@@ -530,10 +524,7 @@ VALUES ('" + EscapeSql(LogType) + "','" + EscapeSql(LogUser) + "','" + EscapeSql
 
         public static string GetTimeNowStr()
         {
-            DateTime NowTime;
-            NowTime = System.DateTime.Now;
-            string timerrr = NowTime.ToString().Replace("下午", "").Replace("-", "").Replace(":", "");
-            return timerrr;
+            return DateTime.Now.ToString().Replace("下午", "").Replace("-", "").Replace(":", "");
         }
 
         public static void PageError(System.Web.UI.Page thisP)

@@ -202,7 +202,7 @@ namespace InformationInquiringSystem.admin
 			try
 			{
 				string SQL="SELECT * FROM [ADMIN] WHERE 用户名='"+UserName.Replace("'","''")+"' AND QZ_AutoID<>"+int.Parse(e.Item.Cells[0].Text);
-				DataTable dt_=dal.getDataTalbe(SQL,"getName");
+				DataTable dt_=dal.getDataTable(SQL,"getName");
 				if(dt_.Rows.Count!=0)
 				{	
 					throw new Exception("当前系统已经存在相同的用户名！");
@@ -243,7 +243,7 @@ namespace InformationInquiringSystem.admin
 			try
 			{
 				string SQL="Select * From [Admin] where 用户名='"+UserName.Replace("'","''")+"'";
-				DataTable dt=dal.getDataTalbe(SQL,"getName");
+				DataTable dt=dal.getDataTable(SQL,"getName");
 				if(dt.Rows.Count!=0)
 				{
 					throw new Exception("当前系统已经存在相同的用户名！");

@@ -70,7 +70,7 @@ namespace InformationInquiringSystem.admin
 			string password;
 			password=new MySecurity().MD5(TBOriginalPass.Text);
 			string strSQL="select * from iis_admin where admin='"+loginName.Replace("'","''")+"'"+" and password='"+password+"'";
-			DataTable temptab=ai.getDataTalbe(strSQL,"iis_admin");
+			DataTable temptab=ai.getDataTable(strSQL,"iis_admin");
 			if(temptab.Rows.Count!=0)
 			{
 				MySecurity s=new MySecurity();

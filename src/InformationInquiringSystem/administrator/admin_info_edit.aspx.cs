@@ -47,7 +47,7 @@ namespace InformationInquiringSystem.administrator
 			string SQLstr = "select * from admin where id=" + id;
 			DAL dal = new DAL();
 
-			DataTable dt = dal.getDataTalbe(SQLstr,"表");
+			DataTable dt = dal.getDataTable(SQLstr,"表");
 			tbName.Text = dt.Rows[0]["name"].ToString();
 			tbPass.Text = "DratevikRalsazaInformationInquiringSystem";
 			TbRealName.Text = dt.Rows[0]["realname"].ToString();
@@ -129,7 +129,7 @@ namespace InformationInquiringSystem.administrator
 
 			if(Sys.FindPower(this) != "1")
 			{
-				DataTable dt = new DAL().getDataTalbe("select * from admin where id=" + num,"表");
+				DataTable dt = new DAL().getDataTable("select * from admin where id=" + num,"表");
 				if(dt.Rows[0]["name"].ToString() != Sys.getAdminName(this))
 					return;
 				power = dt.Rows[0]["power"].ToString();
