@@ -56,8 +56,7 @@ namespace InformationInquiringSystem
                 else
                 {
                     Yzm.Creat();
-                    string ss = Request["key"];
-                    Bindata(Sys.CheckSql(ss.ToString()));
+                    Bindata(Sys.CheckSql(Request["key"]));
                 }
             }
         }
@@ -66,17 +65,17 @@ namespace InformationInquiringSystem
         {
             int num = Convert.ToInt32(bianhao);
 
-            string tanchu = string.Intern("/i/") + (num);
+            string tanchu = "/i/" + num;
 
             DAL dal = new DAL();
-            dal.FillDataTable(string.Intern("select * from dingzhi"), tanchu);
+            dal.FillDataTable("select * from dingzhi", tanchu);
             if (dal.dt.Rows.Count > 0)
             {
-                LbTitle.Text = dal.dt.Rows[0][string.Intern("title")].ToString();
-                Response.Write(string.Concat(string.Intern("<script>window.showModalDialog('"),dal.dt.Rows[0][string.Intern("gundongtanchu")].ToString(),string.Intern("',window,'')</script>")));
-                Literal1.Text = dal.dt.Rows[0][string.Intern("neirong")].ToString();
-                Literal3.Text = dal.dt.Rows[0][string.Intern("gundongcanshu")].ToString();
-                Literal4.Text = dal.dt.Rows[0][string.Intern("heji")].ToString();
+                LbTitle.Text = dal.dt.Rows[0]["title"].ToString();
+                Response.Write(string.Concat("<script>window.showModalDialog('",dal.dt.Rows[0]["gundongtanchu"].ToString(),"',window,'')</script>"));
+                Literal1.Text = dal.dt.Rows[0]["neirong"].ToString();
+                Literal3.Text = dal.dt.Rows[0]["gundongcanshu"].ToString();
+                Literal4.Text = dal.dt.Rows[0]["heji"].ToString();
                 Literal1.Visible = false;
                 Literal2.Visible = false;
                 Literal4.Visible = false;
@@ -85,11 +84,11 @@ namespace InformationInquiringSystem
             else
             {
                 this.Visible = false;
-                new Msg(this).Show(string.Intern("您不能进行查询请联系客服人员！"));
+                new Msg(this).Show("您不能进行查询请联系客服人员！");
                 return;
             }
 
-            string connectionString = string.Concat(string.Intern("Provider=Microsoft.Jet.OLEDB.4.0; Data Source="), Server.MapPath("/i/" + num.ToString()), string.Intern("/u.mdb"));//链接你的数据库
+            string connectionString = string.Concat("Provider=Microsoft.Jet.OLEDB.4.0; Data Source=", Server.MapPath("/i/" + num.ToString()), "/u.mdb");//链接你的数据库
             
             OleDbConnection conn = new OleDbConnection(connectionString);
             try
@@ -104,8 +103,8 @@ namespace InformationInquiringSystem
             }
             conn.Close();
             string sqlstr;
-            int i = Convert.ToInt32(Sys.GetSysConfigCookie(this, string.Intern("canshu")));
-            sqlstr = string.Concat(string.Intern("select * from Visitor where id<="), i, string.Intern(""));
+            int i = Convert.ToInt32(Sys.GetSysConfigCookie(this, "canshu"));
+            sqlstr = "select * from Visitor where id<=" + i;
             DataSet ds = new DataSet();
             OleDbDataAdapter oda = new OleDbDataAdapter(sqlstr, connectionString);
             oda.Fill(ds);
@@ -114,7 +113,7 @@ namespace InformationInquiringSystem
             Literal2.Text = string.Empty;
             for (int j = 0; j < ds.Tables[0].Columns.Count; j++)
             {
-                Literal2.Text = Literal2.Text + ds.Tables[0].Columns[j].ColumnName + string.Intern("|");
+                Literal2.Text = Literal2.Text + ds.Tables[0].Columns[j].ColumnName + "|";
             }
             DataGrid1.DataSource = ds;
             DataGrid1.DataBind();
@@ -129,13 +128,13 @@ namespace InformationInquiringSystem
 
         private void InitializeComponent()
         {
-            this.BtnChaXun.Click += new System.EventHandler(this.BtnLogin_Click);
-            this.Button1.Click += new System.EventHandler(this.BtnLogin_Click1);
+            this.BtnChaXun.Click += new System.EventHandler(this.BtnChaXun_Click);
+            this.Button1.Click += new System.EventHandler(this.Button1_Click);
             this.Load += new System.EventHandler(this.Page_Load);
 
         }
 
-        private void BtnLogin_Click(object sender, EventArgs e)
+        private void BtnChaXun_Click(object sender, EventArgs e)
         {
             if (IsValid)
             {
@@ -143,19 +142,19 @@ namespace InformationInquiringSystem
                 {
                     bool flag = false;
                     Literal5.Visible = false;
-                    string palt = TextBox1.Text.Trim().ToLower();
-                    string plsm = TextBox2.Text.Trim().ToLower();
+                    string input1 = TextBox1.Text.Trim().ToLower();
+                    string input2 = TextBox2.Text.Trim().ToLower();
                     foreach (DataGridItem dataGridItem in DataGrid1.Items)
                     {
-                        if (palt == dataGridItem.Cells[1].Text.ToLower() && plsm == dataGridItem.Cells[2].Text.ToLower())
+                        if (input1 == dataGridItem.Cells[1].Text.ToLower() && input2 == dataGridItem.Cells[2].Text.ToLower())
                         {
-                            string path = string.Intern("./i/") + Convert.ToInt32(Sys.CheckSql(Request["key"]));
-                            string connectionString = string.Concat(string.Intern("Provider=Microsoft.Jet.OLEDB.4.0; Data Source="), Server.MapPath(path),string.Intern("/u.mdb"));
+                            string path = "./i/" + Convert.ToInt32(Sys.CheckSql(Request["key"]));
+                            string connectionString = string.Concat("Provider=Microsoft.Jet.OLEDB.4.0; Data Source=", Server.MapPath(path),"/u.mdb");
                             OleDbCommand myCommand = new OleDbCommand();
                             OleDbConnection conn = new OleDbConnection(connectionString);
                             myCommand.Connection = conn;
                             conn.Open();
-                            string sql = string.Intern("delete from Visitor where id=?");
+                            string sql = "delete from Visitor where id=?";
                             myCommand.CommandText = sql;
                             myCommand.Parameters.AddWithValue("?", dataGridItem.Cells[0].Text);
                             try
@@ -169,32 +168,22 @@ namespace InformationInquiringSystem
                             conn.Close();
                             string html = Literal1.Text;
                             string liebiao = Literal2.Text;
-                            char[] chrS = new char[]
-                            {
-                                '|'
-                            };
-                            string[] arr = liebiao.Split(chrS);
+                            string[] arr = liebiao.Split('|');
                             int num = 0;
                             while (num < arr.Length - 1)
                             {
-                                if (arr[num].ToString() != string.Intern(""))
+                                if (arr[num] != "")
                                 {
-                                    html = new Sys().ReplaceStr(html, string.Concat(string.Intern("{"), arr[num].ToString(), string.Intern("}")), dataGridItem.Cells[num].Text);
+                                    html = new Sys().ReplaceStr(html, string.Concat("{", arr[num], "}"), dataGridItem.Cells[num].Text);
                                 }
                                 else
                                 {
-                                    string[] parts = new string[5];
-                                    parts[0] = string.Intern("<img src='i/");
-                                    parts[1] = Request[string.Intern("key")].ToString();
-                                    parts[2] = string.Intern("/");
-                                    parts[3] = dataGridItem.Cells[num].Text;
-                                    parts[4] = string.Intern("' />");
-                                    html = new Sys().ReplaceStr(html, string.Concat(string.Intern("{"), arr[num].ToString(), string.Intern("}")), string.Concat(parts));
+                                    html = new Sys().ReplaceStr(html, string.Concat("{", arr[num], "}"), "<img src='i/" + Request["key"] + "/" + dataGridItem.Cells[num].Text + "' />");
                                 }
                                 num++;
                             }
                             Literal5.Visible = true;
-                            Literal5.Text = string.Intern("<div align='left'>") + html + string.Intern("</div>");
+                            Literal5.Text = "<div align='left'>" + html + "</div>";
                             flag = true;
                             break;
                         }
@@ -205,34 +194,34 @@ namespace InformationInquiringSystem
                     }
                     if (!flag)
                     {
-                        new Msg(this).Show(string.Intern("对不起找不到您要查询的信息，请重新检查您的信息！"));
+                        new Msg(this).Show("对不起找不到您要查询的信息，请重新检查您的信息！");
                     }
                     return;
                 }
             }
             Yzm.Creat();
-            new Msg(this).Show(string.Intern("对不起,您的操作不符合系统过滤条件！"));
+            new Msg(this).Show("对不起,您的操作不符合系统过滤条件！");
         }
-        private void BtnLogin_Click1(object sender, EventArgs e)
+        private void Button1_Click(object sender, EventArgs e)
         {
             if (IsValid)
             {
                 if (Yzm.Check())
                 {
                     bool flag = false;
-                    string palt = TextBox1.Text.Trim().ToLower();
-                    string plsm = TextBox2.Text.Trim().ToLower();
+                    string input1 = TextBox1.Text.Trim().ToLower();
+                    string input2 = TextBox2.Text.Trim().ToLower();
                     foreach (DataGridItem dataGridItem in DataGrid1.Items)
                     {
-                        if (palt == dataGridItem.Cells[1].Text.ToLower() && plsm == dataGridItem.Cells[2].Text.ToLower())
+                        if (input1 == dataGridItem.Cells[1].Text.ToLower() && input2 == dataGridItem.Cells[2].Text.ToLower())
                         {
-                            string path = string.Intern("./i/") + Convert.ToInt32(Sys.CheckSql(Request["key"]));
-                            string connectionString = string.Concat(string.Intern("Provider=Microsoft.Jet.OLEDB.4.0; Data Source="), Server.MapPath(path), string.Intern("/u.mdb"));
+                            string path = "./i/" + Convert.ToInt32(Sys.CheckSql(Request["key"]));
+                            string connectionString = string.Concat("Provider=Microsoft.Jet.OLEDB.4.0; Data Source=", Server.MapPath(path), "/u.mdb");
                             OleDbCommand myCommand = new OleDbCommand();
                             OleDbConnection conn = new OleDbConnection(connectionString);
                             myCommand.Connection = conn;
                             conn.Open();
-                            string sql = string.Intern("delete from Visitor where id=?");
+                            string sql = "delete from Visitor where id=?";
                             myCommand.CommandText = sql;
                             myCommand.Parameters.AddWithValue("?", dataGridItem.Cells[0].Text);
                             try
@@ -246,37 +235,27 @@ namespace InformationInquiringSystem
                             conn.Close();
                             string html = Literal4.Text;
                             string liebiao = Literal2.Text;
-                            char[] chrS = new char[]
-                            {
-                                '|'
-                            };
-                            string[] arr = liebiao.Split(chrS);
+                            string[] arr = liebiao.Split('|');
                             int num = 0;
                             while (num < arr.Length - 1)
                             {
-                                if (arr[num].ToString() != string.Intern(""))
+                                if (arr[num] != "")
                                 {
-                                    string key = string.Concat(string.Intern("{"), arr[num].ToString(), string.Intern("}"));
+                                    string key = string.Concat("{", arr[num], "}");
                                     string value = dataGridItem.Cells[num].Text;
                                     html = new Sys().ReplaceStr(html, key, value);
                                 }
                                 else
                                 {
-                                    string key = string.Concat(string.Intern("{"), arr[num].ToString(), string.Intern("}"));
-                                    string[] parts = new string[5];
-                                    parts[0] = string.Intern("<img src='i/");
-                                    parts[1] = Request[string.Intern("key")].ToString();
-                                    parts[2] = string.Intern("/");
-                                    parts[3] = dataGridItem.Cells[num].Text;
-                                    parts[4] = string.Intern("' />");
-                                    html = new Sys().ReplaceStr(html, key, string.Concat(parts));
+                                    string key = string.Concat("{", arr[num], "}");
+                                    html = new Sys().ReplaceStr(html, key, "<img src='i/" + Request["key"] + "/" + dataGridItem.Cells[num].Text + "' />");
                                 }
                                 num++;
                             }
                             this.Page.Visible = false;
-                            base.Response.Write(string.Concat(string.Intern("<title>"), LbTitle.Text, string.Intern("</title>")));
-                            base.Response.Write(string.Concat(string.Intern("<div align='left'>"), html, string.Intern("</div>")));
-                            base.Response.Write(string.Intern("<script>window.location.href = document.referrer;</script>"));
+                            base.Response.Write(string.Concat("<title>", LbTitle.Text, "</title>"));
+                            base.Response.Write(string.Concat("<div align='left'>", html, "</div>"));
+                            base.Response.Write("<script>window.location.href = document.referrer;</script>");
                             flag = true;
                             break;
                         }
@@ -287,13 +266,13 @@ namespace InformationInquiringSystem
                     }
                     if (!flag)
                     {
-                        new Msg(this).Show(string.Intern("对不起找不到您要查询的信息，请重新检查您的信息！"));
+                        new Msg(this).Show("对不起找不到您要查询的信息，请重新检查您的信息！");
                     }
                     return;
                 }
             }
             Yzm.Creat();
-            new Msg(this).Show(string.Intern("对不起,您的操作不符合系统过滤条件！"));
+            new Msg(this).Show("对不起,您的操作不符合系统过滤条件！");
         }
     }
 }
