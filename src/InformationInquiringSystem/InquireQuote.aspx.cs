@@ -70,10 +70,10 @@ namespace InformationInquiringSystem
                 if (Request["n"] != null)//判断是否已登陆验证码框架已经初始化过了 
                 {
                     Yzm.Creat();//产生随机验证码，建议不加这个，等待验证的赋值
-                    string Id = Sys.CheckSql(Request["n"].ToString());//获取前台传值
+                    string Id = Sys.CheckSql(Request["n"]);//获取前台传值
                     //填充表格
 
-                    dr(Id);
+                    BindData(Id);
 
                 }
                 else
@@ -85,7 +85,7 @@ namespace InformationInquiringSystem
         }
         #endregion
 
-        private void dr(string id)
+        private void BindData(string id)
 
         {
             //获取文件url
@@ -131,7 +131,7 @@ namespace InformationInquiringSystem
             OleDbDataAdapter myDal = new OleDbDataAdapter(filesql, connPath);
             DataSet myDs = new DataSet();//创建DataSet对象
 
-            int rea = myDal.Fill(myDs);//填充
+            myDal.Fill(myDs);//填充
 
             //显示
             Label1.Text = myDs.Tables[0].Columns[1].ColumnName;
@@ -178,8 +178,8 @@ namespace InformationInquiringSystem
 
                 if ((UserName == aDataGridItem.Cells[1].Text.ToLower()) && (UserPassWord == aDataGridItem.Cells[2].Text.ToLower()))
                 {
-                    connstr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + System.Web.HttpContext.Current.Server.MapPath(@"/Temp/" + System.Convert.ToInt32(Sys.CheckSql(Request["n"].ToString()))) + ";Extended Properties='text;HDR=Yes;FMT=Delimited'";
-                    OleDbCommand myComm = new OleDbCommand();;//创建command对象
+                    connstr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + System.Web.HttpContext.Current.Server.MapPath(@"/Temp/" + System.Convert.ToInt32(Sys.CheckSql(Request["n"]))) + ";Extended Properties='text;HDR=Yes;FMT=Delimited'";
+                    OleDbCommand myComm = new OleDbCommand();//创建command对象
                     //创建command对象，用于执行SQL语言
 
                     OleDbConnection myConn = new OleDbConnection(connstr);
@@ -205,28 +205,26 @@ namespace InformationInquiringSystem
                     //绑定结果
                     jgStr = Literal1.Text;//数据库里询问的问题
                     string jgStr1 = Literal2.Text;//获取自动生成的
-                    char[] chr = new char[1];
-                    chr[0] = '|';
-                    arrayStr = jgStr1.Split(chr);
+                    arrayStr = jgStr1.Split('|');
                     for (int i = 0; i < arrayStr.Length - 1; i++)
                     {
 
-                        if (arrayStr[i].ToString() != "等级评定")
+                        if (arrayStr[i] != "等级评定")
                         {
                             //替换
                             Sys bh = new Sys();
-                            jgStr = bh.ReplaceStr(jgStr, "|" + arrayStr[i].ToString() + "|", aDataGridItem.Cells[i].Text);
+                            jgStr = bh.ReplaceStr(jgStr, "|" + arrayStr[i] + "|", aDataGridItem.Cells[i].Text);
                         }
                         else
                         {
                             Sys bh = new Sys();
                             string[] linkStr = new string[5];
                             linkStr[0] = "";
-                            linkStr[1] = Request["n"].ToString();
+                            linkStr[1] = Request["n"];
                             linkStr[2] = "";
                             linkStr[3] = aDataGridItem.Cells[i].Text;
                             linkStr[4] = "";
-                            jgStr = bh.ReplaceStr(jgStr, "|" + arrayStr[i].ToString() + "|", string.Concat(linkStr));
+                            jgStr = bh.ReplaceStr(jgStr, "|" + arrayStr[i] + "|", string.Concat(linkStr));
                         }
                     }
 
@@ -274,7 +272,7 @@ namespace InformationInquiringSystem
 
                     if ((UserName == aDataGridItem.Cells[1].Text.ToLower()) && (UserPassWord == aDataGridItem.Cells[2].Text.ToLower()))
                     {
-                        connstr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + System.Web.HttpContext.Current.Server.MapPath(@"/Temp/" + System.Convert.ToInt32(Sys.CheckSql(Request["n"].ToString()))) + ";Extended Properties='text;HDR=Yes;FMT=Delimited'";
+                        connstr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + System.Web.HttpContext.Current.Server.MapPath(@"/Temp/" + System.Convert.ToInt32(Sys.CheckSql(Request["n"]))) + ";Extended Properties='text;HDR=Yes;FMT=Delimited'";
                         OleDbCommand myComm = new OleDbCommand();//创建command对象
                         //创建command对象，用于执行SQL语言
 
@@ -301,27 +299,25 @@ namespace InformationInquiringSystem
                         //绑定结果
                         jgStr = Literal4.Text;//数据库里询问的问题
                         string jgStr1 = Literal2.Text;//获取自动生成的
-                        char[] chr = new char[1];
-                        chr[0] = '|';
-                        arrayStr = jgStr1.Split(chr);
+                        arrayStr = jgStr1.Split('|');
                         for (int i = 0; i < arrayStr.Length - 1; i++)
                         {
-                            if (arrayStr[i].ToString() != "等级评定")
+                            if (arrayStr[i] != "等级评定")
                             {
                                 //替换
                                 Sys bh = new Sys();
-                                jgStr = bh.ReplaceStr(jgStr, "|" + arrayStr[i].ToString() + "|", aDataGridItem.Cells[i].Text);
+                                jgStr = bh.ReplaceStr(jgStr, "|" + arrayStr[i] + "|", aDataGridItem.Cells[i].Text);
                             }
                             else
                             {
                                 Sys bh = new Sys();
                                 string[] linkStr = new string[5];
                                 linkStr[0] = "";
-                                linkStr[1] = Request["n"].ToString();
+                                linkStr[1] = Request["n"];
                                 linkStr[2] = "";
                                 linkStr[3] = aDataGridItem.Cells[i].Text;
                                 linkStr[4] = "";
-                                jgStr = bh.ReplaceStr(jgStr, "|" + arrayStr[i].ToString() + "|", string.Concat(linkStr));
+                                jgStr = bh.ReplaceStr(jgStr, "|" + arrayStr[i] + "|", string.Concat(linkStr));
                             }
                         }
 

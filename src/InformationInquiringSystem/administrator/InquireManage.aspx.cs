@@ -74,7 +74,7 @@ namespace InformationInquiringSystem.administrator
             {
                 //创建目录（情报目录）
                 string InquireListPath = Server.MapPath("FILES/INFORMATIONFILE/" + SqlNumber(Request["inquireID"]));
-                DirectoryInfo dirInfo = Directory.CreateDirectory(InquireListPath);
+                Directory.CreateDirectory(InquireListPath);
                 new Msg(this).Show("创建成功！请上传情报文件！", "administrator/Sucess.aspx?cmd=addInquireFile");
             }
             if (Request["cmd"] == null)
@@ -92,7 +92,7 @@ namespace InformationInquiringSystem.administrator
                 Table2.Visible = false;
                 Table3.Visible = false;
                 Table4.Visible = false;
-                delInquireFile(Request["inquireID"].ToString());
+                delInquireFile(Request["inquireID"]);
             }
             //添加或编辑申报项目
             if (Request["isFirst"] == "Yes" || Request["cmd"] == "addInquire")
@@ -110,7 +110,7 @@ namespace InformationInquiringSystem.administrator
                 {
                     LbEditTitle.Text = "编辑申报项目";
                     BtnEdit.Visible = true;
-                    getInquire(Request["inquireID"].ToString());
+                    getInquire(Request["inquireID"]);
                 }
             }
             if (Request["cmd"] == "addInquireFile")
@@ -127,7 +127,7 @@ namespace InformationInquiringSystem.administrator
                 Table1.Visible = false;
                 this.Table4.Visible = true;
                 Table2.Visible = false;
-                BindInquire(Request["getInquireID"].ToString());
+                BindInquire(Request["getInquireID"]);
             }
             #endregion
             #region "导出EXCEL"
@@ -142,9 +142,9 @@ namespace InformationInquiringSystem.administrator
                 Response.Buffer = true;
                 Response.Charset = "GB2312";
                 Response.ContentType = "application/ms-excel;charset=GB2312";
-                Response.AddHeader("Content-Disposition", "attachment;filename=" + HttpUtility.UrlEncode(Request["getFilename"].ToString() + ".xls", System.Text.Encoding.GetEncoding("GB2312")));
+                Response.AddHeader("Content-Disposition", "attachment;filename=" + HttpUtility.UrlEncode(Request["getFilename"] + ".xls", System.Text.Encoding.GetEncoding("GB2312")));
                 Response.ContentEncoding = System.Text.Encoding.GetEncoding("GB2312");
-                Response.WriteFile(Server.MapPath("FILES/INFORMATIONFILE/TEMP/") + SqlName(Request["getFilename"].ToString()) + ".xls");
+                Response.WriteFile(Server.MapPath("FILES/INFORMATIONFILE/TEMP/") + SqlName(Request["getFilename"]) + ".xls");
                 Response.End();
             }
             #endregion
@@ -368,8 +368,7 @@ namespace InformationInquiringSystem.administrator
             //编辑情况标题
             if (Sys.GetSysConfigCookie(this, "G_Cookie").IndexOf("1") != -1)
             {
-                TableCell myCell = e.Item.Cells[5];
-                myCell.Text = "修改";
+                e.Item.Cells[5].Text = "修改";
             }
             else
             {
@@ -432,15 +431,15 @@ namespace InformationInquiringSystem.administrator
             String strCn;
             strCn = @"Provider=Microsoft.Jet.OLEDB.4.0; Data Source="
             + Server.MapPath("Update/InquireExcel/" + SqlName(getInquireID)) + @";Extended Properties=Excel 8.0;";
-            OleDbConnection myTmpCnnection = new OleDbConnection(strCn);
-            myTmpCnnection.Open();
+            OleDbConnection myTmpConnection = new OleDbConnection(strCn);
+            myTmpConnection.Open();
             string strSQL = "select * from [Sheet1$]";
-            OleDbDataAdapter dadcctmp = new OleDbDataAdapter(strSQL, strCn);
-            DataSet mydstmp = new DataSet();
-            dadcctmp.Fill(mydstmp);
-            DataGrid2.DataSource = mydstmp;
+            OleDbDataAdapter myDAd = new OleDbDataAdapter(strSQL, strCn);
+            DataSet myDS = new DataSet();
+            myDAd.Fill(myDS);
+            DataGrid2.DataSource = myDS;
             DataGrid2.DataBind();
-            myTmpCnnection.Close();
+            myTmpConnection.Close();
         }
         //
         //删除项目及其目录中所有内容
@@ -463,7 +462,7 @@ namespace InformationInquiringSystem.administrator
         //
         private void DataGrid2_PageIndexChanged(Object sender, DataGridPageChangedEventArgs e)
         {
-            DataGrid2.CurrentPageIndex = (int)e.NewPageIndex;
+            DataGrid2.CurrentPageIndex = e.NewPageIndex;
             BindInquire(Request["getInquireID"]);
         }
         //
@@ -473,16 +472,16 @@ namespace InformationInquiringSystem.administrator
             {
                 if (e.Item.ItemType == ListItemType.Header)
                 {
-                    for (int i = 1; i < ((TableRow)e.Item).Cells.Count; i++)
+                    for (int i = 1; i < e.Item.Cells.Count; i++)
                     {
-                        DdlDg2.Items.Add(new ListItem(((TableRow)e.Item).Cells[i].Text, "" + i + ""));
-                        DdlDg1.Items.Add(new ListItem(((TableRow)e.Item).Cells[i].Text, "" + i + ""));
+                        DdlDg2.Items.Add(new ListItem(e.Item.Cells[i].Text, i.ToString()));
+                        DdlDg1.Items.Add(new ListItem(e.Item.Cells[i].Text, i.ToString()));
                     }
                     return;
                 }
                 //隐藏第一列并设置第二列的点击事件
-                ((TableRow)e.Item).Cells[0].Attributes.Add("style", "display:none");
-                AttributeCollection myAtrr = ((TableCell)((TableRow)e.Item).Cells[1]).Attributes;
+                e.Item.Cells[0].Attributes.Add("style", "display:none");
+                AttributeCollection myAtrr = e.Item.Cells[1].Attributes;
                 String strScript = "javascript:location.href='view/Info.aspx'";
                 myAtrr.Add("onClick", strScript);
             }
@@ -492,8 +491,7 @@ namespace InformationInquiringSystem.administrator
         {
             if (TbChangeData.Text.Trim() == "" || TbChangeData.Text.Trim() =="0")
             {
-                Msg myMsg = new Msg(this);
-                myMsg.Show("警告：请输入修改内容");
+                new Msg(this).Show("警告：请输入修改内容");
                 TbChangeData.Text = "请输入修改内容";
                 TbChangeData.ForeColor = System.Drawing.Color.Red;
                 return;
@@ -556,8 +554,8 @@ namespace InformationInquiringSystem.administrator
             string strCn;
             strCn = @"Provider=Microsoft.Jet.OLEDB.4.0; Data Source="
             + sDataFile + @";Extended Properties=Excel 8.0;";
-            OleDbConnection myCnnection = new OleDbConnection(strCn);
-            myCnnection.Open();
+            OleDbConnection myConnection = new OleDbConnection(strCn);
+            myConnection.Open();
             string strFileName = SqlName(TbChangeData2.Text.Trim());
             string[] Sql2 ={
             "select ",
@@ -592,7 +590,7 @@ namespace InformationInquiringSystem.administrator
                 catch
                 { }
             }
-            myCnnection.Close();
+            myConnection.Close();
         }
 
 
