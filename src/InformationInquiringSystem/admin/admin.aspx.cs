@@ -60,10 +60,10 @@ namespace InformationInquiringSystem.admin
 		protected System.Web.UI.WebControls.Label LbInformationInquiringSystem5;
 		protected System.Web.UI.WebControls.LinkButton LbtnAdd;
 		
-		Msg DescriptionType;
+		Msg MessageBox;
 		private void Page_Init(object sender,EventArgs e) 
 		{
-			DescriptionType=new Msg(this);
+			MessageBox=new Msg(this);
 			if(!Page.IsPostBack)
 			{
 				BindData();
@@ -79,7 +79,6 @@ namespace InformationInquiringSystem.admin
 		private void BindData()
 		{
             string SQL = "Select QZ_AutoID, 用户名,密码,权限,Email,QQ,电话,真实姓名 From [Admin] order by QZ_AutoID";
-			dal.dt=new DataTable();
 			dal.FillDataTable(SQL,"admin");
 			DataGrid1.DataSource=dal.dt;
 			DataGrid1.DataBind();
@@ -144,8 +143,7 @@ namespace InformationInquiringSystem.admin
 				}
 				if(Type.Trim()=="3")
 				{
-					TableCell cTemp=e.Item.Cells[3];
-					cTemp.ForeColor=LbAqua.ForeColor;
+					e.Item.Cells[3].ForeColor=LbAqua.ForeColor;
 				}
 			}
 		}
@@ -160,8 +158,7 @@ namespace InformationInquiringSystem.admin
 		{
 			System.Web.Security.FormsIdentity id;
 			id=(FormsIdentity)this.User.Identity;
-			var e = id.Name;
-			return e;
+			return id.Name;
 		}
 
 		private void dataGrid_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
@@ -169,27 +166,27 @@ namespace InformationInquiringSystem.admin
 			if(Sys.FindPower(this)!="1")
 				return;
 			string sqlCmd="Delete From Admin Where QZ_AutoID="+int.Parse(e.Item.Cells[0].Text);
-			if((((TableCell)e.Item.Cells[1]).Text=="admin")||(((TableCell)e.Item.Cells[1]).Text==""))
+			if((e.Item.Cells[1].Text=="admin")||(e.Item.Cells[1].Text==""))
 			{
-				DescriptionType.Show("\\\"系统管理员 & 当前活动的管理员  不允许删除\\\"","");
+				MessageBox.Show("\\\"系统管理员 & 当前活动的管理员  不允许删除\\\"","");
 				return;
 			}
 			try
 			{
 				dal.ExecuteCmd(sqlCmd);
 				Sys.WriteLog("",GetUserName(),"删除",e.Item.Cells[1].Text,true,System.DateTime.Now);
-				DescriptionType.Show("\\\"成功退订\\\"","");
+				MessageBox.Show("\\\"成功退订\\\"","");
 				BindData();
 			}
 			catch(Exception ex)
 			{
-				DescriptionType.Show("\\\"您操作的视频不存在或已经删除"+ex.Message);
+				MessageBox.Show("\\\"您操作的视频不存在或已经删除"+ex.Message);
 			}
 		}
 		private void dataGrid_EditCommand(System.Object sender, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
-			this.ViewState["UserName"]=((TableCell)e.Item.Cells[3]).Text.Trim();
-            Response.Redirect("admin_edit.aspx?id=" + ((TableCell)e.Item.Cells[0]).Text.Trim());
+			this.ViewState["UserName"]=e.Item.Cells[3].Text.Trim();
+            Response.Redirect("admin_edit.aspx?id=" + e.Item.Cells[0].Text.Trim());
 		}
 		private void DataGrid1_UpdateCommand(System.Object sender, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
@@ -208,13 +205,13 @@ namespace InformationInquiringSystem.admin
 					throw new Exception("当前系统已经存在相同的用户名！");
 				}
 				dal.ExecuteCmd(sqlcmd);
-				DescriptionType.Show("\\\"成功更新\\\"");
+				MessageBox.Show("\\\"成功更新\\\"");
 				DataGrid1.EditItemIndex=-1;
 				BindData();
 			}
 			catch (Exception ex)
 			{
-				DescriptionType.Show("\\\"数据更新出错！"+ex.Message);
+				MessageBox.Show("\\\"数据更新出错！"+ex.Message);
 			}
 		}
 
@@ -232,7 +229,7 @@ namespace InformationInquiringSystem.admin
 			
 			UserName=tbName.Text.Trim();
 			Pass=ms.MD5(tbPass.Text);
-			Type=tbType.SelectedValue.ToString();
+			Type=tbType.SelectedValue;
 			Email=tbEmail.Text.Trim();
 			QQ=tbQQ.Text.Trim();
 			Tel=tbTel.Text.Trim();
@@ -250,7 +247,7 @@ namespace InformationInquiringSystem.admin
 				}
 				dal.ExecuteCmd(cmd);
 				Sys.WriteLog("系统通知",GetUserName(),"添加",UserName,true,System.DateTime.Now);
-				DescriptionType.Show("\\\"添加用户成功\\\"");
+				MessageBox.Show("\\\"添加用户成功\\\"");
 				//清空数据
 				tbName.Text="";
 				tbPass.Text="";
@@ -260,7 +257,7 @@ namespace InformationInquiringSystem.admin
 			}
 			catch(Exception ex)
 			{
-				DescriptionType.Show(""+ex.Message);
+				MessageBox.Show(""+ex.Message);
 			}
 			finally
 			{

@@ -80,7 +80,7 @@ namespace InformationInquiringSystem.administrator
 			/// 增加按钮
 			/// </summary>
 			SeeGbook.Visible=true;
-			TbArticle_Author.Text=BookName();
+			TbArticle_Author.Text=GetUserName();
 			TbArticle_Title.Text="";TbArticle_Link.Text="";TbArticle_Content.Text="";
 			LbAID.Text="";
 			NewListDiv.Visible=false;
@@ -101,7 +101,7 @@ namespace InformationInquiringSystem.administrator
 			string SQLString="Insert into article_Info(aCid,aTitle,aAuthor,aLink,aAddTime,aContent,aIsLock) values ("+ddlint+",'"+SqlText(Title)+"','"+SqlText(Author)+"','"+SqlText(Link)+"','"+AddTime+"','"+SqlText(Content)+"',"+isLock+")";
 			DAL MyAdo=new DAL();
 			MyAdo.ExecuteCmd(SQLString);
-			Sys.WriteLog("&AdminArticle&",BookName(),"article_Info",Title,true,System.DateTime.Now);
+			Sys.WriteLog("&AdminArticle&",GetUserName(),"article_Info",Title,true,System.DateTime.Now);
 			new Msg(this).Show("添加 成功！");
 			SeeGbook.Visible=false;NewListDiv.Visible=true;
 			//重新绑定
@@ -111,12 +111,10 @@ namespace InformationInquiringSystem.administrator
 		/// 执行用户名名称
 		/// </summary>
 		/// <returns></returns>
-		private string BookName()
+		private string GetUserName()
 		{
 			System.Web.Security.FormsIdentity id=(FormsIdentity) User.Identity;
-			FormsAuthenticationTicket tkt=id.Ticket;
-			string BkName=id.Name;
-			return BkName;
+			return id.Name;
 		}
 		
 		private void BtnEdit_Click(object sender, System.EventArgs e) {/// <summary>
@@ -131,7 +129,7 @@ namespace InformationInquiringSystem.administrator
 			bool isLock=CbIsLock.Checked;//判断是否锁定
 			string SQLString="update article_Info set aCid="+ddlint+",aTitle='"+SqlText(Title)+"',aAuthor='"+SqlText(Author)+"',aLink='"+SqlText(Link)+"',aAddTime='"+AddTime+"',aIsLock="+isLock+",aContent='"+SqlText(Content)+"' where id="+SqlId(LbAID.Text);
 			DAL MyAdo=new DAL();
-			Sys.WriteLog("&AdminArticle&",BookName(),"article_Info",Title,true,System.DateTime.Now);
+			Sys.WriteLog("&AdminArticle&",GetUserName(),"article_Info",Title,true,System.DateTime.Now);
 			MyAdo.ExecuteCmd(SQLString);
 			new Msg(this).Show("修改 成功！");
 			SeeGbook.Visible=false;NewListDiv.Visible=true;
@@ -146,7 +144,7 @@ namespace InformationInquiringSystem.administrator
 			NewListDiv.Visible=true;
 		}
 	
-		private void DelNote(string Nid){/// <summary>
+		private void DelArticle(string Nid){/// <summary>
 			/// 删除活动核心调用函数
 			/// </summary>
 			DAL MyAdo=new DAL();
@@ -163,8 +161,7 @@ namespace InformationInquiringSystem.administrator
 			DdlAlst.Items.Clear();
 			//绑定专栏
 			for(int i=0; i<MyAdo.dt.Rows.Count; i++){
-				System.Web.UI.WebControls.ListItem iii=new System.Web.UI.WebControls.ListItem(MyAdo.dt.Rows[i]["aName"].ToString(),MyAdo.dt.Rows[i]["id"].ToString());
-				DdlAlst.Items.Add(iii);
+				DdlAlst.Items.Add(new ListItem(MyAdo.dt.Rows[i]["aName"].ToString(),MyAdo.dt.Rows[i]["id"].ToString()));
 				DdlArticleSort.Items.Add(new ListItem(MyAdo.dt.Rows[i]["aName"].ToString(),MyAdo.dt.Rows[i]["id"].ToString()));
 			}
 		}
@@ -184,8 +181,7 @@ namespace InformationInquiringSystem.administrator
 			/// <param name="sender">对象</param>
 			/// <param name="e">事件函数</param>
 			if(Sys.GetSysConfigCookie(this,"ReadOnly").IndexOf("&AdminArticle&")!=-1){//当为只读状态下
-				DataGridItem dri=e.Item;
-				dri.Cells[6].Text="<img src=\"../Picture/key.gif\">";
+				e.Item.Cells[6].Text="<img src=\"../Picture/key.gif\">";
 				e.Item.Cells[5].Text="&nbsp;";
 			}
 			//判断是否锁定并填充锁定图
@@ -195,7 +191,7 @@ namespace InformationInquiringSystem.administrator
 			}
 		}
 
-		private void seebook(string Nid){/// <summary>
+		private void SeeArticle(string Nid){/// <summary>
 			/// 显示公告
 			/// </summary>
 			DAL MyAdo=new DAL();
@@ -223,9 +219,8 @@ namespace InformationInquiringSystem.administrator
 		private void DataGrid1_ItemCommand(object source,DataGridCommandEventArgs e){/// <summary>
 			/// 活动器
 			/// </summary>
-			string[] ssss;
 			if(e.CommandName=="Edit"){
-				seebook(e.Item.Cells[1].Text);
+				SeeArticle(e.Item.Cells[1].Text);
 				SeeGbook.Visible=true;BtnAdd.Visible=false;//编辑时，增加按扭为假
 				BtnEdit.Visible=true;
 			}
@@ -234,14 +229,8 @@ namespace InformationInquiringSystem.administrator
 				if(isLock){
 					new Msg(this).Show("已锁定的文章不能被您修改！");return;
 				}
-				ssss=new string[5];
-				ssss[0]="删除:";
-				ssss[1]=e.Item.Cells[2].Text;
-				ssss[2]="(ID:";
-				ssss[3]=e.Item.Cells[1].Text;
-				ssss[4]=")";
-				Sys.WriteLog("&AdminArticle&",BookName(),"article_Info",string.Concat(ssss),true,System.DateTime.Now);
-				DelNote(e.Item.Cells[1].Text);
+				Sys.WriteLog("&AdminArticle&",GetUserName(),"article_Info","删除:"+e.Item.Cells[2].Text+"(ID:"+e.Item.Cells[1].Text+")",true,System.DateTime.Now);
+				DelArticle(e.Item.Cells[1].Text);
 				DdlArticleSort_SelectedIndexChanged(DdlArticleSort.SelectedValue);//产生数据表
 				new Msg(this).Show("文章内容 操作成功！");
 			}
@@ -265,11 +254,11 @@ namespace InformationInquiringSystem.administrator
 					CheckBox cb=(CheckBox)dr.FindControl("CheckBox1");
 					if(cb.Checked && dr.Cells[7].Text.ToLower()!="true"){
 						string gid=dr.Cells[1].Text;//获取ID
-						DelNote(gid);//调用删除函数
+						DelArticle(gid);//调用删除函数
 						gidlist=gidlist+gid+",";
 					}
 				}
-                Sys.WriteLog("&AdminArticle&", BookName(), "article_Info", "批量删除ID为:" + gidlist, true, System.DateTime.Now);
+                Sys.WriteLog("&AdminArticle&", GetUserName(), "article_Info", "批量删除ID为:" + gidlist, true, System.DateTime.Now);
                 DdlArticleSort_SelectedIndexChanged(DdlArticleSort.SelectedValue);
                 new Msg(this).Show("批量删除ID:" + gidlist);
 			}catch(Exception ex){
@@ -288,7 +277,7 @@ namespace InformationInquiringSystem.administrator
 			/// </summary>
 			Msg mes=new Msg(this);
 			string fName="";
-			string imgUrl=upFilePic.PostedFile.FileName.ToString().ToLower();
+			string imgUrl=upFilePic.PostedFile.FileName.ToLower();
 			string extName=System.IO.Path.GetExtension(imgUrl).Replace(".","");//扩展名
 			string fileName=System.IO.Path.GetFileNameWithoutExtension(imgUrl.Substring(imgUrl.LastIndexOf(@"\")+1));
 			fName=Sys.UpFileAdmin(this,upFilePic,"../UpFile/"+fileName,Convert.ToInt32(LbZjzSize.Text),LbZjzType.Text);
@@ -298,7 +287,7 @@ namespace InformationInquiringSystem.administrator
 			if(fName=="filevadded"+LbZjzType.Text){mes.Show("上传失败！\\r文件类型不符合："+LbZjzType.Text);return;}
 			mes.Show("上传成功！");
 			if(extName=="jpg" || extName=="gif" || extName=="bmp"){
-				TbArticle_Content.Text=TbArticle_Content.Text+"<img src='"+Request.Url.AbsoluteUri.ToString().ToLower().Replace("admin/articlemanage.aspx","")+fName+"' border='0'>";
+				TbArticle_Content.Text=TbArticle_Content.Text+"<img src='"+Request.Url.AbsoluteUri.ToLower().Replace("admin/articlemanage.aspx","")+fName+"' border='0'>";
 			}
 			if(extName=="doc" || extName=="pdf"){
 				TbArticle_Content.Text=TbArticle_Content.Text+"<a href='"+fName+"' target='_blank'>附件下载："+fileName+"</a>";

@@ -116,7 +116,6 @@ namespace InformationInquiringSystem.administrator {
         {
             string strSQL=@"select * from Channel where IsDel=0 order by [Order] desc,Id";
             DAL dal=new DAL();
-            dal.dt = new DataTable();
             dal.FillDataTable(strSQL,"ChannelTable");
             DataGrid1.DataSource=dal.dt;
             DataGrid1.DataBind();
@@ -126,7 +125,6 @@ namespace InformationInquiringSystem.administrator {
         {
             string strSQL="select * from [Channel] where ID="+Channel;
 
-            dalObj.dt = new DataTable();
             dalObj.FillDataTable(strSQL,"TempChannel");
             if (dalObj.dt.Rows.Count>0)
             {
@@ -148,7 +146,7 @@ namespace InformationInquiringSystem.administrator {
 
         private void BtnUpdate_Click(object sender, System.EventArgs e)
         {
-            int channel=int.Parse(Request.QueryString["Channel"].ToString());
+            int channel=int.Parse(Request.QueryString["Channel"]);
             string name=TbChannelName.Text.Trim();
             string type=DdlChannelType.SelectedValue;
             string link=TbChannelLink.Text.Trim();
@@ -213,8 +211,6 @@ namespace InformationInquiringSystem.administrator {
         private string GetUserName()
         {
             FormsIdentity id =(FormsIdentity)User.Identity;
-            FormsAuthenticationTicket ticket = id.Ticket;
-
             return id.Name;
         }
 
@@ -243,8 +239,8 @@ namespace InformationInquiringSystem.administrator {
                 e.Item.Cells[5].Text="";
             }
 
-            string sisdel=Sys.GetSysConfigCookie(this,"adminLevel");
-            if(sisdel.IndexOf("SuperAdministrator")!=-1)
+            string adminLevel=Sys.GetSysConfigCookie(this,"adminLevel");
+            if(adminLevel.IndexOf("SuperAdministrator")!=-1)
             {
                 e.Item.Cells[7].Text="";
             }

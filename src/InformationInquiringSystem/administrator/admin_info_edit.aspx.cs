@@ -104,9 +104,7 @@ namespace InformationInquiringSystem.administrator
 		private string GetUserName()
 		{
 			FormsIdentity fi = (FormsIdentity)HttpContext.Current.User.Identity;
-			FormsAuthenticationTicket Ticket = fi.Ticket;
-			string userName = fi.Name;
-			return userName;
+			return fi.Name;
 		}
 
 		private string SqlText(string value)
@@ -119,10 +117,10 @@ namespace InformationInquiringSystem.administrator
 		private void btnOK_Click(object sender, System.EventArgs e)
 		{
 			int num = int.Parse(Request["id"]);
-			string name,power,ss,rname,qq,tel;
+			string name,power,email,rname,qq,tel;
 			name = tbName.Text.Trim();
 			power = tbType.SelectedValue;
-			ss = tbEmail.Text.Trim();
+			email = tbEmail.Text.Trim();
 			rname = TbRealName.Text.Trim();
 			qq = tbQQ.Text.Trim();
 			tel = tbTel.Text.Trim();
@@ -142,7 +140,7 @@ namespace InformationInquiringSystem.administrator
 				cmdText = @"update [admin] set 
 				[name] = '" + SqlText(name) + @"' ,
 				[power]='" + SqlText(power) + @"' ,
-				[email]='" + SqlText(ss) + @"' ,
+				[email]='" + SqlText(email) + @"' ,
 				[qq]='" + SqlText(qq) + @"',
 				[realname] = '" + SqlText(rname) + @"' ,
 				[tel]='" + SqlText(tel) + @"' where [ID] = "+num;
@@ -153,7 +151,7 @@ namespace InformationInquiringSystem.administrator
 				[name] = '" + SqlText(name) + @"' ,
 				[pass] = '" + SqlText(pass) + @"' ,
 				[power]='" + SqlText(power) + @"' ,
-				[email]='" + SqlText(ss) + @"' ,
+				[email]='" + SqlText(email) + @"' ,
 				[qq]='" + SqlText(qq) + @"',
 				[realname] = '" + SqlText(rname) + @"' ,
 				[tel]='" + SqlText(tel) + @"' where [ID] = "+num;
@@ -164,12 +162,12 @@ namespace InformationInquiringSystem.administrator
 				DAL dal = new DAL();
 				dal.ExecuteCmd(cmdText);
 				Sys.WriteLog("update_admininfo",GetUserName(),"系统管理 -->> 管理员信息修改",name,true,System.DateTime.Now);
-				new Msg(this).Show("管理员信息修改成功！");;
+				new Msg(this).Show("管理员信息修改成功！");
 			}
 			catch(Exception ex)
 			{
 				Sys.WriteLog("update_admininfo",GetUserName(),"系统管理 -->> 管理员信息修改",name,false,System.DateTime.Now);
-				new Msg(this).Show("修改过程出现如下错误：\\n" + HttpUtility.JavaScriptStringEncode(ex.Message));;
+				new Msg(this).Show("修改过程出现如下错误：\\n" + HttpUtility.JavaScriptStringEncode(ex.Message));
 			}
 		}
 	}
