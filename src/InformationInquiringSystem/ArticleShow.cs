@@ -31,7 +31,7 @@ namespace InformationInquiringSystem
             {
                 if (Request.QueryString["id"] != null)
                 {
-                    string strid = Sys.CheckSql(Request.QueryString["id"].ToString());
+                    string strid = Sys.CheckSql(Request.QueryString["id"]);
                     LoaderItem(strid);
                     Sys.SetNotice(this, LbNotice);
                 }

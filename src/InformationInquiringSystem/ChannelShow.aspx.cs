@@ -33,7 +33,7 @@ namespace InformationInquiringSystem
                 NewListDivControl.Visible = false;
                 if (Request.QueryString["ChannelID"] != null)
                 {
-                    Bind(GetDataTable(int.Parse(Sys.CheckSql(Request.QueryString["ChannelID"].ToString()))));
+                    Bind(GetDataTable(int.Parse(Sys.CheckSql(Request.QueryString["ChannelID"]))));
                 }
                 else
                 {
@@ -45,8 +45,7 @@ namespace InformationInquiringSystem
 
         DataTable GetDataTable(int ID)//获得当前频道资料
         {
-            DataTable dt = new DataTable("GetChannelList");
-            dt = null;//置空
+            DataTable dt = null;//置空
 
             if (dt == null)
             {
@@ -122,7 +121,7 @@ namespace InformationInquiringSystem
 
                 if (Request["page"] != null)
                 {
-                    int page = Convert.ToInt32(Request["page"].ToString());
+                    int page = Convert.ToInt32(Request["page"]);
                     LbPage.Text = "";
                     for (int i = 1; i <= pageCount; i++)
                     {

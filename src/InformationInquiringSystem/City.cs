@@ -42,8 +42,8 @@ namespace InformationInquiringSystem
             string[] Standard = null;
             DAL Dal = new DAL();
             string safeCountry = (Country ?? string.Empty).Replace("'", "''");
-            string deparse = "Select  Province from dbo.Information where Country='" + safeCountry + "'group by Province";
-            System.Data.DataTable table = Dal.getDataTable(deparse, "Information");
+            string strSql = "Select  Province from dbo.Information where Country='" + safeCountry + "'group by Province";
+            System.Data.DataTable table = Dal.getDataTable(strSql, "Information");
             int cou = table.Rows.Count;
             if (cou > 0)
             {
@@ -64,8 +64,8 @@ namespace InformationInquiringSystem
             string[] Standard = null;
             DAL Dal = new DAL();
             string safeProvince = (Province ?? string.Empty).Replace("'", "''");
-            string deparse = "Select City from dbo.Information where Province='" + safeProvince + "'";
-            System.Data.DataTable dt = Dal.getDataTable(deparse, "Information");
+            string strSql = "Select City from dbo.Information where Province='" + safeProvince + "'";
+            System.Data.DataTable dt = Dal.getDataTable(strSql, "Information");
             int cou = dt.Rows.Count;
             if (cou > 0)
             {

@@ -44,7 +44,7 @@ namespace InformationInquiringSystem
 
 			Sys.SetNotice(this,LbNotice);
 
-			if(Request.QueryString["act"]!=null && Request.QueryString["act"].ToString()!="browse")
+			if(Request.QueryString["act"]!=null && Request.QueryString["act"]!="browse")
 			{
 				ViewDiv.Visible=false;
 			}
@@ -90,7 +90,7 @@ namespace InformationInquiringSystem
 		{
 
 			string str="Select top 10 Title,Author,Nr,HeadNo,IsPublic,RePost,DateAndTime,IP from GuestBook where IsPublic="+true+" and IsDel="+false+" Order By ID Desc";
-			string strm="SELECT COUNT(*) AS NUM FROM GuestBook where IsPublic="+true+" and IsDel="+false+"";
+			string strm="SELECT COUNT(*) AS NUM FROM GuestBook where IsPublic="+true+" and IsDel="+false;
 
 			DAL dal=new DAL(),daln=new DAL();
 			dal.FillDataTable(str,"GuestBook");
@@ -102,7 +102,7 @@ namespace InformationInquiringSystem
 
 			if(Request["pageid"]!=null)
 			{
-				int page=Convert.ToInt32(Request["pageid"].ToString()); 
+				int page=Convert.ToInt32(Request["pageid"]); 
 
 				LbPage.Text="";
 				for(int i=1;i<=pagecount;i++)
@@ -133,7 +133,7 @@ namespace InformationInquiringSystem
 			}
 			else
 			{
-				if(Request.QueryString["act"]!=null && Request.QueryString["act"].ToString()!="browse")
+				if(Request.QueryString["act"]!=null && Request.QueryString["act"]!="browse")
 				{
 					Repeater1.Visible=false;
 				}

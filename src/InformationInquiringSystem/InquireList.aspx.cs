@@ -23,16 +23,13 @@ namespace InformationInquiringSystem
 			
 				int BGLBBH = Convert.ToInt32(Sys.GetSysConfigCookie(this, "BGLBBH"));
 
-				object[] objArr = new object[7];
-				objArr[0] =  "SELECT A.*,( CASE A.ISENDLINE WHEN '0' THEN '正常' WHEN '1' THEN '超期' END ) AS PROGRESS,B.BGMC FROM ";
-				objArr[1] =  BGLBBH;
-				objArr[2] =  "Q_LEADER A,Q_OPTION B WHERE A.TYPEID=B.BGBH ";
-				objArr[3] = DateTime.Now.ToShortDateString();
-				objArr[4] =  " AND B.MY_YEAR=";
-				objArr[5] = DateTime.Now.ToShortDateString();
-				objArr[6] =  " ORDER BY A.QTIME DESC ";
-
-				string sql = String.Concat(objArr);
+				string sql = "SELECT A.*,( CASE A.ISENDLINE WHEN '0' THEN '正常' WHEN '1' THEN '超期' END ) AS PROGRESS,B.BGMC FROM "
+					+ BGLBBH
+					+ "Q_LEADER A,Q_OPTION B WHERE A.TYPEID=B.BGBH "
+					+ DateTime.Now.ToShortDateString()
+					+ " AND B.MY_YEAR="
+					+ DateTime.Now.ToShortDateString()
+					+ " ORDER BY A.QTIME DESC ";
 				DAL _DAL = new DAL();
 				_DAL.FillDataTable(sql, "dt");
 

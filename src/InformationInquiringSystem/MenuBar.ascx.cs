@@ -25,7 +25,6 @@ namespace InformationInquiringSystem
            
             DAL myDB1 = new DAL();
             string sSql = "select * from MenuBar where MenuM='" + true + "' or MenM='1' order by MenuID";
-            myDB1.dt = new DataTable();
             myDB1.FillDataTable(sSql, "table1");
             Repeater1.DataSource = myDB1.dt;
             Repeater1.DataBind();

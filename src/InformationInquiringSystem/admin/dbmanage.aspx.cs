@@ -186,7 +186,6 @@ namespace InformationInquiringSystem.admin
 						MessageBox.Show("此文件不可下载!");
 						return;
 					}
-					FileInfo fileInfo = new FileInfo(fileName);
 					try
 					{
 						Sys.WriteLog("下载",GetUserName(),"下载数据库","~/sqlbackup/" + e.Item.Cells[0].Text,true,(System.DateTime.Now));

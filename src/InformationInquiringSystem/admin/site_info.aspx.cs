@@ -146,7 +146,6 @@ namespace InformationInquiringSystem.admin
 			//获取操作者
 			FormsIdentity Fid;
 			Fid=(FormsIdentity)User.Identity ;
-			FormsAuthenticationTicket Ticket=Fid.Ticket;
 			return Fid.Name ;
 		}
 

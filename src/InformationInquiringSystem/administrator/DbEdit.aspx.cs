@@ -56,11 +56,11 @@ namespace InformationInquiringSystem.administrator
         /// </summary>
         private void InitializeComponent()
         {
-            this.BtnCmdSql.Click += new System.EventHandler(this.Button1_Click);
+            this.BtnCmdSql.Click += new System.EventHandler(this.BtnCmdSql_Click);
             this.Load += new System.EventHandler(this.Page_Load);
         }
 
-        private void Button1_Click(object sender, System.EventArgs e)
+        private void BtnCmdSql_Click(object sender, System.EventArgs e)
         {
             if (!BtnCmdSql.Enabled)
                 return;

@@ -170,7 +170,7 @@ namespace InformationInquiringSystem.administrator
 		{
 			if (e.CommandName=="See") 
 			{  
-				this.Fill_Gbook(((TableCell)e.Item.Cells[0]).Text); 
+				this.Fill_Gbook(e.Item.Cells[0].Text); 
                
 			}
 			if (e.CommandName=="Shenhe")
@@ -209,9 +209,7 @@ namespace InformationInquiringSystem.administrator
 		private string Get_Username()
 		{
 			FormsIdentity id=(FormsIdentity)User.Identity;
-			FormsAuthenticationTicket ticket=id.Ticket;
-			string strMasterAdminUserID=id.Name;
-			return strMasterAdminUserID;
+			return id.Name;
 		}
 
 		#endregion 

@@ -180,7 +180,7 @@ namespace InformationInquiringSystem.administrator
 				if (f.Exists) 
 				{
 					StreamReader SR = f.OpenText();
-					TbJS.Text = SR.ReadToEnd().ToString();
+					TbJS.Text = SR.ReadToEnd();
 				}
 			}
 		}
