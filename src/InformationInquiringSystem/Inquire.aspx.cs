@@ -56,12 +56,12 @@ namespace InformationInquiringSystem
                 else
                 {
                     Yzm.Creat();
-                    Bindata(Sys.CheckSql(Request["key"]));
+                    BindData(Sys.CheckSql(Request["key"]));
                 }
             }
         }
 
-        void Bindata(string bianhao)
+        void BindData(string bianhao)
         {
             int num = Convert.ToInt32(bianhao);
 
